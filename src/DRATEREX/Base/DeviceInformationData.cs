@@ -1,0 +1,6 @@
+namespace DRATEREX.Base {
+    public class DeviceInformationData {
+        public string advertisingIdentifier;
+        public bool advertisingIdentifierEnabled;
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+namespace DRATEREX.IAP.Overlay.Unity
+{
+    public class NoInternetIndicator : MonoBehaviour
+    {
+        private void Awake()
+        {
+            // Expects a LanguageSnippet on this object or a child; without one this throws.
+            GetComponentInChildren<LanguageSnippet>().LocalizeText();
+        }
+    }
+}
