@@ -123,4 +123,39 @@ namespace DRATEREX.Base.EventAggregator
             }
         }
     }
+
+    /// <summary>
+    /// Strongly typed base class for events with two arguments,
+    /// passed in by <see cref="Publish(T1, T2)"/>.
+    /// </summary>
+    public abstract class DPBaseEventBase<T1, T2>
+    {
+        List<EventAction> _subscriptions = new List<EventAction>();
+
+        protected DPBaseEventBase()
+        {
+        }
+
+        public delegate void EventAction(T1 arg1, T2 arg2);
+
+        public void Subscribe(EventAction action)
+        {
+            // Same rule as the other events: a delegate is held at most once.
+            _subscriptions.Remove(action);
+            _subscriptions.Add(action);
+        }
+
+        public void Unsubscribe(EventAction action)
+        {
+            _subscriptions.Remove(action);
+        }
+
+        public void Publish(T1 arg1, T2 arg2)
+        {
+            for (int index = 0; index < _subscriptions.Count; ++index)
+            {
+                _subscriptions[index].Invoke(arg1, arg2);
+            }
+        }
+    }
 }

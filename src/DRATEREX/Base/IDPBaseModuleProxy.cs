@@ -1,0 +1,9 @@
+namespace DRATEREX.Base
+{
+    public interface IDPBaseModuleProxy
+    {
+        void LoadAndInitializeModule();
+        string GetModuleKey();
+        bool IsModuleOnScreen();
+    }
+}

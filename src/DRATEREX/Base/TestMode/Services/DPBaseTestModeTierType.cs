@@ -1,0 +1,5 @@
+namespace DRATEREX.Base.TestMode.Services {
+    public enum DPBaseTestModeTierType {
+        Production
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace DRATEREX.Base.TestMode.Services {
+    public interface IDPBaseTestModeButtonConfigSetter {
+        string ButtonText { set; }
+        Color ButtonColor { set; }
+    }
+}

@@ -1,0 +1,186 @@
+// Stand-in for Unity's legacy Animation (clips played by time, firing their events), AnimationCurve and a recording Animator; not Unity's code.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine;
+
+public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
+
+public class AnimationEvent
+{
+    public float time;
+    public string functionName;
+    public string stringParameter = "";
+    public float floatParameter;
+    public int intParameter;
+}
+
+// No curves: the host sets length (at least the last event's time).
+public class AnimationClip : Object
+{
+    float len;
+    AnimationEvent[] evs = new AnimationEvent[0];
+    public bool legacy = true;
+    public WrapMode wrapMode;
+    public float length { get => Math.Max(len, evs.Select(e => e.time).DefaultIfEmpty().Max()); set => len = value; }
+    public AnimationEvent[] events { get => evs.ToArray(); set => evs = value.OrderBy(e => e.time).ToArray(); }
+    public void AddEvent(AnimationEvent evt) => events = evs.Append(evt).ToArray();
+}
+
+public class AnimationState
+{
+    internal float fired = -1; // events up to this time have fired
+    public AnimationClip clip { get; internal set; }
+    public string name { get; internal set; }
+    public float time;
+    public float speed = 1;
+    public bool enabled;
+    public WrapMode wrapMode;
+    public float length => clip.length;
+    public float normalizedTime { get => length > 0 ? time / length : 0; set => time = value * length; }
+}
+
+// Instantiate copies an engine component's fields as they are: a clone (another instance id) makes its own copy on first use.
+internal static class Owned
+{
+    internal static T Get<T>(ref T value, ref int owner, int id, Func<T, T> copy) { if (owner != id) { value = copy(value); owner = id; } return value; }
+}
+
+public class Animation : Behaviour, IEnumerable
+{
+    List<AnimationState> list; int owner;
+    List<AnimationState> states => Owned.Get(ref list, ref owner, GetInstanceID(), l => l?.Select(s => new AnimationState { clip = s.clip, name = s.name, wrapMode = s.wrapMode, speed = s.speed }).ToList() ?? new List<AnimationState>());
+    public AnimationClip clip; // the default clip, listed under its name
+    public WrapMode wrapMode;
+    public bool isPlaying => states.Any(s => s.enabled);
+    public bool IsPlaying(string name) => this[name]?.enabled == true;
+    public IEnumerator GetEnumerator() { _ = this[clip?.name]; return states.ToList().GetEnumerator(); }
+
+    public AnimationState this[string name]
+    {
+        get
+        {
+            if (clip != null && clip.name == name && !states.Exists(s => s.name == name)) AddClip(clip, name);
+            return states.Find(s => s.name == name);
+        }
+    }
+
+    public void AddClip(AnimationClip clip, string newName)
+    {
+        states.RemoveAll(s => s.name == newName);
+        states.Add(new AnimationState { clip = clip, name = newName, wrapMode = clip.wrapMode });
+    }
+
+    public bool Play() => clip != null && Play(clip.name);
+
+    // Stops the others; a state already playing keeps its time.
+    public bool Play(string animation)
+    {
+        var st = this[animation];
+        if (st == null || !isActiveAndEnabled) return false;
+        foreach (var s in states) if (s != st) Stop(s);
+        st.enabled = true;
+        return true;
+    }
+
+    public void Stop() { foreach (var s in states) Stop(s); }
+    public void Stop(string name) { if (this[name] != null) Stop(this[name]); }
+    static void Stop(AnimationState s) { s.enabled = false; s.time = 0; s.fired = -1; }
+
+    // Applies the current pose; there are no curves to apply, and no event fires.
+    public void Sample() { }
+
+    internal static void AdvanceAll(float dt)
+    {
+        foreach (var a in FindObjectsOfType<Animation>().Where(a => a.isActiveAndEnabled))
+            foreach (var s in a.states.ToArray().Where(s => s.enabled))
+            {
+                float len = s.length;
+                s.time += dt * s.speed;
+                if (!a.Fire(s, Math.Min(s.time, len)) || s.time < len) continue;
+                if ((s.wrapMode != WrapMode.Default ? s.wrapMode : a.wrapMode) != WrapMode.Loop) Stop(s);
+                else { s.time = len > 0 ? s.time % len : 0; s.fired = -1; a.Fire(s, s.time); }
+            }
+    }
+
+    // Sends each event in (fired, upTo] once, on this object; false once a receiver stopped, restarted or destroyed it.
+    bool Fire(AnimationState s, float upTo)
+    {
+        foreach (var e in s.clip.events.Where(e => e.time > s.fired && e.time <= upTo))
+        {
+            s.fired = e.time;
+            var m = GetComponents<MonoBehaviour>().Select(b => Messages.Find(b.GetType(), e.functionName, 1)).FirstOrDefault(x => x != null);
+            var t = m?.GetParameters().FirstOrDefault()?.ParameterType;
+            gameObject.SendMessage(e.functionName, t == typeof(string) ? e.stringParameter : t == typeof(float) ? e.floatParameter : t == typeof(int) ? e.intParameter : t == typeof(AnimationEvent) ? e : null);
+            if (this == null || !s.enabled || s.fired != e.time) return false;
+        }
+        s.fired = Math.Max(s.fired, upTo);
+        return true;
+    }
+}
+
+[Serializable]
+public struct Keyframe
+{
+    public float time, value, inTangent, outTangent;
+    public Keyframe(float time, float value, float inTangent = 0, float outTangent = 0) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
+}
+
+[Serializable]
+public class AnimationCurve
+{
+    Keyframe[] k = new Keyframe[0];
+    public AnimationCurve(params Keyframe[] keys) => this.keys = keys;
+    public Keyframe[] keys { get => k.ToArray(); set => k = (value ?? k).OrderBy(x => x.time).ToArray(); }
+    public int length => k.Length;
+
+    // Clamped outside the keys; cubic Hermite between them (an infinite tangent holds the value).
+    public float Evaluate(float time)
+    {
+        if (k.Length == 0) return 0;
+        int i = Array.FindLastIndex(k, x => x.time <= time);
+        if (i < 0) return k[0].value;
+        if (i == k.Length - 1) return k[i].value;
+        Keyframe a = k[i], b = k[i + 1];
+        float dt = b.time - a.time, t = (time - a.time) / dt, t2 = t * t, t3 = t2 * t;
+        if (float.IsInfinity(a.outTangent) || float.IsInfinity(b.inTangent)) return a.value;
+        return (2 * t3 - 3 * t2 + 1) * a.value + (t3 - 2 * t2 + t) * dt * a.outTangent + (3 * t2 - 2 * t3) * b.value + (t3 - t2) * dt * b.inTangent;
+    }
+
+    public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
+    {
+        float s = (valueEnd - valueStart) / (timeEnd - timeStart);
+        return new AnimationCurve(new Keyframe(timeStart, valueStart, 0, s), new Keyframe(timeEnd, valueEnd, s, 0));
+    }
+    public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd) =>
+        new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
+}
+
+public class RuntimeAnimatorController : Object { }
+
+public struct AnimatorStateInfo
+{
+    internal string state;
+    public bool IsName(string name) => state == name;
+}
+
+// Records parameters and the state it is told to play; there is no state machine.
+public class Animator : Behaviour
+{
+    Dictionary<string, object> d; int owner;
+    Dictionary<string, object> p => Owned.Get(ref d, ref owner, GetInstanceID(), _ => new Dictionary<string, object>());
+    string state;
+    public RuntimeAnimatorController runtimeAnimatorController;
+    public float speed = 1;
+    public void SetTrigger(string name) => p[name] = true;
+    public void SetBool(string name, bool value) => p[name] = value;
+    public void SetFloat(string name, float value) => p[name] = value;
+    public void SetInteger(string name, int value) => p[name] = value;
+    public bool GetBool(string name) => p.TryGetValue(name, out var v) && v is true;
+    public float GetFloat(string name) => p.TryGetValue(name, out var v) && v is float f ? f : 0;
+    public int GetInteger(string name) => p.TryGetValue(name, out var v) && v is int i ? i : 0;
+    public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) => state = stateName;
+    public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { state = state };
+}

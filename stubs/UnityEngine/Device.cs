@@ -1,0 +1,28 @@
+// Stand-in for Unity's SystemInfo, QualitySettings and AndroidJNI, answering from the host's settings (EngineHost.Ext.cs); not Unity's code.
+using System;
+
+namespace UnityEngine;
+
+public static class SystemInfo
+{
+    public static string deviceModel => EngineHost.DeviceModel;
+    public static int graphicsShaderLevel => EngineHost.ShaderLevel;
+    public static int processorCount => EngineHost.ProcessorCount;
+    public static int processorFrequency => EngineHost.ProcessorFrequency;
+}
+
+public static class QualitySettings
+{
+    public static string[] names => (string[])EngineHost.S.qualityNames.Clone();
+    public static int GetQualityLevel() => EngineHost.S.quality;
+    public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) => EngineHost.S.quality = Mathf.Clamp(index, 0, names.Length - 1);
+}
+
+// Knows android.os.Build$VERSION.SDK_INT only (EngineHost.AndroidSdkInt); anything else is IntPtr.Zero / 0.
+public static class AndroidJNI
+{
+    static readonly IntPtr Version = new IntPtr(1), SdkInt = new IntPtr(2);
+    public static IntPtr FindClass(string name) => name?.Replace('.', '/') == "android/os/Build$VERSION" ? Version : IntPtr.Zero;
+    public static IntPtr GetStaticFieldID(IntPtr clazz, string name, string sig) => clazz == Version && name == "SDK_INT" && sig == "I" ? SdkInt : IntPtr.Zero;
+    public static int GetStaticIntField(IntPtr clazz, IntPtr fieldID) => clazz == Version && fieldID == SdkInt ? EngineHost.AndroidSdkInt : 0;
+}

@@ -1,0 +1,43 @@
+// Host side of the engine stand-in (NOT Unity's API), extended part: input, screen, scenes, sorting layers, device settings.
+using System;
+using System.Collections.Generic;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine;
+
+public static partial class EngineHost
+{
+    // Settings that Reset restores to these defaults.
+    internal class Settings
+    {
+        internal int width = 1920, height = 1080, quality, sdkInt = 28, shaderLevel = 50, cores = 4, mhz = 2400;
+        internal float dpi = 160;
+        internal string model = "Stand-in PC";
+        internal string[] qualityNames = { "Very Low", "Low", "Medium", "High", "Very High", "Ultra" };
+        internal List<string> layers = new List<string> { "Default" };
+        internal Vector3 gravity = new Vector3(0, -9.81f, 0);
+        internal Vector2 gravity2D = new Vector2(0, -9.81f);
+    }
+    internal static Settings S = new Settings();
+
+    // Mouse in screen pixels (z is 0); buttons and keys stay held until released; Down/Up show for one frame.
+    public static Vector3 MousePosition { get => Input.mouse; set => Input.mouse = new Vector3(value.x, value.y, 0); }
+    public static void SetMouseButton(int button, bool down) => Input.Set(button, down);
+    public static void SetKey(KeyCode key, bool down) => Input.Set(1000 + (int)key, down);
+    // The touches now; after each frame Began/Moved ones become Stationary and Ended/Canceled ones go.
+    public static void SetTouches(params Touch[] touches) => Input.touchList = new List<Touch>(touches);
+    public static void SetScreen(int width, int height, float dpi = 160) { S.width = width; S.height = height; S.dpi = dpi; }
+    // A scene's builder creates its objects; a load completes at the start of the next frame.
+    public static void RegisterScene(string name, Action build) => SceneManager.builders[name] = build;
+    // Sorting layers in drawing order; "Default" (id 0) goes first if not listed.
+    public static void SetSortingLayers(params string[] namesInOrder)
+    {
+        S.layers = new List<string>(namesInOrder);
+        if (!S.layers.Contains("Default")) S.layers.Insert(0, "Default");
+    }
+    public static string DeviceModel { get => S.model; set => S.model = value; }
+    public static int ShaderLevel { get => S.shaderLevel; set => S.shaderLevel = value; }
+    public static int ProcessorCount { get => S.cores; set => S.cores = value; }
+    public static int ProcessorFrequency { get => S.mhz; set => S.mhz = value; } // MHz
+    public static int AndroidSdkInt { get => S.sdkInt; set => S.sdkInt = value; } // android.os.Build.VERSION.SDK_INT
+}

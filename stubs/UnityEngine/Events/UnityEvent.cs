@@ -1,0 +1,19 @@
+// Stand-in for Unity's UnityEvent and UnityAction (UnityEngine.Events); not Unity's code.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events;
+
+public delegate void UnityAction();
+public delegate void UnityAction<T0>(T0 arg0);
+public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+
+[Serializable]
+public class UnityEvent
+{
+    readonly List<UnityAction> calls = new List<UnityAction>();
+    public void AddListener(UnityAction call) { calls.Add(call); }
+    public void RemoveListener(UnityAction call) { calls.Remove(call); }
+    public void RemoveAllListeners() { calls.Clear(); }
+    public void Invoke() { foreach (var c in calls.ToArray()) c(); }
+}

@@ -1,0 +1,26 @@
+// Stand-in for Unity's PlayerPrefs (UnityEngine); not Unity's code. A JSON file at EngineHost.PlayerPrefsPath, written by Save.
+using System.Collections.Generic;
+using System.IO;
+using Newtonsoft.Json;
+
+namespace UnityEngine;
+
+public static class PlayerPrefs
+{
+    static Dictionary<string, string> values = new();
+
+    // Drops unsaved values and reads the file, if there is one.
+    internal static void Load() => values = File.Exists(EngineHost.PlayerPrefsPath)
+        ? JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(EngineHost.PlayerPrefsPath)) : new();
+
+    public static bool HasKey(string key) => values.ContainsKey(key);
+    public static void DeleteKey(string key) => values.Remove(key);
+    public static string GetString(string key, string defaultValue = "") => values.GetValueOrDefault(key, defaultValue);
+    public static void SetString(string key, string value) => values[key] = value ?? "";
+
+    public static void Save()
+    {
+        Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(EngineHost.PlayerPrefsPath)));
+        File.WriteAllText(EngineHost.PlayerPrefsPath, JsonConvert.SerializeObject(values, Formatting.Indented));
+    }
+}

@@ -1,0 +1,93 @@
+// Stand-in for Unity's Quaternion (UnityEngine); not Unity's code.
+using System;
+#pragma warning disable CS0660, CS0661
+
+namespace UnityEngine;
+
+[Serializable]
+public struct Quaternion
+{
+    public float x, y, z, w;
+    public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+
+    public static Quaternion identity => new(0, 0, 0, 1);
+    public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
+    public Quaternion normalized { get { float m = MathF.Sqrt(Dot(this, this)); return m < 1e-20f ? identity : Scaled(this, 1 / m); } }
+    static Quaternion Scaled(Quaternion q, float f) => new(q.x * f, q.y * f, q.z * f, q.w * f);
+
+    public static Quaternion AngleAxis(float angle, Vector3 axis)
+    {
+        var n = axis.normalized;
+        float h = angle * Mathf.Deg2Rad / 2, s = MathF.Sin(h);
+        return n == Vector3.zero ? identity : new Quaternion(n.x * s, n.y * s, n.z * s, MathF.Cos(h));
+    }
+
+    // Degrees; applied Z first, then X, then Y.
+    public static Quaternion Euler(float x, float y, float z) => AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
+    public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
+
+    // Each angle in [0, 360).
+    public Vector3 eulerAngles
+    {
+        get
+        {
+            float m12 = 2 * (y * z - w * x);
+            if (MathF.Abs(m12) >= 0.999999f) return Deg(-MathF.Sign(m12) * MathF.PI / 2, MathF.Atan2(-2 * (x * z - w * y), 1 - 2 * (y * y + z * z)), 0);
+            return Deg(MathF.Asin(-m12), MathF.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y)), MathF.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z)));
+        }
+    }
+    static Vector3 Deg(float x, float y, float z) => new(Deg(x), Deg(y), Deg(z));
+    static float Deg(float r) { float d = Mathf.Repeat(r * Mathf.Rad2Deg, 360f); return d >= 360f ? 0f : d; }
+
+    // Forward along `forward`, up leaning to `upwards` (world up by default).
+    public static Quaternion LookRotation(Vector3 forward, Vector3? upwards = null)
+    {
+        var f = forward.normalized;
+        var q = Euler(MathF.Atan2(-f.y, MathF.Sqrt(f.x * f.x + f.z * f.z)) * Mathf.Rad2Deg, MathF.Atan2(f.x, f.z) * Mathf.Rad2Deg, 0);
+        Vector3 u = Vector3.ProjectOnPlane(upwards ?? Vector3.up, f), u1 = q * Vector3.up;
+        return f == Vector3.zero ? identity : AngleAxis(MathF.Atan2(Vector3.Dot(f, Vector3.Cross(u1, u)), Vector3.Dot(u1, u)) * Mathf.Rad2Deg, f) * q;
+    }
+
+    public static Quaternion FromToRotation(Vector3 from, Vector3 to)
+    {
+        var c = Vector3.Cross(from, to);
+        float m = MathF.Sqrt(from.sqrMagnitude * to.sqrMagnitude), w = m + Vector3.Dot(from, to);
+        if (w > 1e-6f * m) return new Quaternion(c.x, c.y, c.z, w).normalized;
+        var axis = Vector3.Cross(from, Vector3.right);
+        return AngleAxis(180f, axis.sqrMagnitude > 1e-12f ? axis : Vector3.Cross(from, Vector3.up));
+    }
+
+    public static Quaternion Inverse(Quaternion q) { float n = Dot(q, q); return n < 1e-20f ? identity : Scaled(new(-q.x, -q.y, -q.z, q.w), 1 / n); }
+
+    // t clamped to [0, 1]; the shorter way round; normalized.
+    public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
+    {
+        t = Mathf.Clamp01(t);
+        if (Dot(a, b) < 0) b = Scaled(b, -1);
+        return new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t).normalized;
+    }
+    public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
+    {
+        t = Mathf.Clamp01(t);
+        float d = Dot(a, b);
+        if (d < 0) { d = -d; b = Scaled(b, -1); }
+        if (d > 0.9995f) return Lerp(a, b, t);
+        float th = MathF.Acos(d), wa = MathF.Sin((1 - t) * th), wb = MathF.Sin(t * th);
+        return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb).normalized;
+    }
+
+    public static Quaternion operator *(Quaternion a, Quaternion b) => new(
+        a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
+        a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
+        a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x,
+        a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
+    public static Vector3 operator *(Quaternion q, Vector3 v)
+    {
+        var u = new Vector3(q.x, q.y, q.z);
+        var t = 2f * Vector3.Cross(u, v);
+        return v + q.w * t + Vector3.Cross(u, t);
+    }
+    public static bool operator ==(Quaternion a, Quaternion b) => Dot(a, b) > 0.999999f;
+    public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
+    public override string ToString() => Vector3.F(x, y, z, w);
+}

@@ -1,0 +1,38 @@
+// Stand-in for Unity's Resources and TextAsset (UnityEngine); not Unity's code.
+// Files come from the Resources/ folder next to the running assembly; other assets are registered by the host.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+
+namespace UnityEngine;
+
+public class TextAsset : Object
+{
+    public TextAsset(string text) => this.text = text;
+    public string text { get; }
+    public byte[] bytes => Encoding.UTF8.GetBytes(text);
+    public override string ToString() => text;
+}
+
+public static class Resources
+{
+    internal static readonly Dictionary<string, Object> registered = new();
+
+    // A registered asset, else a text file (.txt, .json, .bytes or no extension) as a TextAsset, else null.
+    public static Object Load(string path)
+    {
+        if (registered.TryGetValue(path, out var asset) && asset) return asset;
+        var file = new[] { ".txt", ".json", ".bytes", "" }.Select(e => Path.Combine(AppContext.BaseDirectory, "Resources", path + e)).FirstOrDefault(File.Exists);
+        return file == null ? null : new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
+    }
+    public static T Load<T>(string path) where T : Object => Load(path) as T;
+
+    public static AsyncOperation UnloadUnusedAssets()
+    {
+        var op = new AsyncOperation();
+        op.Complete();
+        return op;
+    }
+}

@@ -1,0 +1,44 @@
+// Stand-in for Unity's Time (UnityEngine); not Unity's code.
+namespace UnityEngine;
+
+public static class Time
+{
+    static float frameTime, frameDelta;
+    // True inside FixedUpdate and the physics step: time and deltaTime then give the fixed clock.
+    internal static bool inFixedStep;
+
+    public static float time => inFixedStep ? fixedTime : frameTime;
+    public static float deltaTime => inFixedStep ? fixedDeltaTime : frameDelta;
+    public static float fixedDeltaTime { get; set; } = 0.02f;
+    public static float fixedTime { get; private set; }
+    public static float smoothDeltaTime { get; private set; }
+    // Simulated: advances by every host frame's dt, whatever timeScale is.
+    public static float realtimeSinceStartup { get; private set; }
+    public static float timeScale { get; set; } = 1f;
+    public static int frameCount { get; private set; }
+
+    internal static void Reset()
+    {
+        frameTime = frameDelta = fixedTime = realtimeSinceStartup = smoothDeltaTime = 0f;
+        fixedDeltaTime = 0.02f;
+        timeScale = 1f;
+        frameCount = 0;
+        inFixedStep = false;
+    }
+
+    internal static void Advance(float dt)
+    {
+        realtimeSinceStartup += dt;
+        frameDelta = dt * timeScale;
+        frameTime += frameDelta;
+        smoothDeltaTime = frameCount++ == 0 ? frameDelta : smoothDeltaTime + (frameDelta - smoothDeltaTime) * 0.2f;
+    }
+
+    // Enters the next fixed step if one is due by the frame's time.
+    internal static bool NextFixedStep()
+    {
+        inFixedStep = fixedDeltaTime > 0f && fixedTime + fixedDeltaTime <= frameTime + 1e-5f;
+        if (inFixedStep) fixedTime += fixedDeltaTime;
+        return inFixedStep;
+    }
+}

@@ -1,0 +1,52 @@
+// Stand-in for Unity's UI components (UnityEngine.UI): they keep their values, draw nothing; not Unity's code.
+using System;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI;
+
+public class Graphic : UIBehaviour
+{
+    public Color color = Color.white;
+    public bool raycastTarget = true;
+    public RectTransform rectTransform => transform as RectTransform;
+}
+
+public class MaskableGraphic : Graphic { }
+
+public class Text : MaskableGraphic
+{
+    public string text = "";
+    public int fontSize = 14;
+}
+
+public class Image : MaskableGraphic
+{
+    public Sprite sprite;
+}
+
+public class Selectable : UIBehaviour
+{
+    public bool interactable = true;
+    public bool IsInteractable() => interactable && isActiveAndEnabled;
+}
+
+public class Button : Selectable, IPointerClickHandler
+{
+    [Serializable] public class ButtonClickedEvent : UnityEvent { }
+    ButtonClickedEvent click; int owner;
+    public ButtonClickedEvent onClick { get => Owned.Get(ref click, ref owner, GetInstanceID(), _ => new ButtonClickedEvent()); set { click = value; owner = GetInstanceID(); } }
+
+    public void OnPointerClick(PointerEventData eventData)
+    {
+        if (eventData.button == PointerEventData.InputButton.Left && IsInteractable()) onClick.Invoke();
+    }
+}
+
+public class Canvas : Behaviour { }
+
+public class CanvasScaler : UIBehaviour
+{
+    public Vector2 referenceResolution = new Vector2(800, 600);
+    public float matchWidthOrHeight;
+}

@@ -1,0 +1,179 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using DRATEREX;
+using DRATEREX.Base;
+using DRATEREX.Base.Data;
+using DRATEREX.Base.EventAggregator;
+using DRATEREX.Base.Language;
+using DRATEREX.Base.TestMode.Services;
+using UnityEngine;
+using Xunit;
+
+namespace Tests.DRATEREX.Base
+{
+    public class EventTests
+    {
+        private class SampleEvent : DPBaseEventBase<int> { }
+
+        [Fact]
+        public void OneSharedEventPerTypeRunsEachSubscriberOnceInOrder()
+        {
+            var calls = new List<string>();
+            DPBaseEventBase<int>.EventAction first = value => calls.Add("first " + value);
+            DPBaseEventBase<int>.EventAction second = value => calls.Add("second " + value);
+            DPBaseEventAggregator.GetEvent<SampleEvent>().Subscribe(first);
+            DPBaseEventAggregator.GetEvent<SampleEvent>().Subscribe(second);
+            DPBaseEventAggregator.GetEvent<SampleEvent>().Subscribe(first);
+
+            DPBaseEventAggregator.GetEvent<SampleEvent>().Publish(7);
+
+            Assert.Same(DPBaseEventAggregator.GetEvent<SampleEvent>(), DPBaseEventAggregator.GetEvent<SampleEvent>());
+            Assert.Equal(new[] { "second 7", "first 7" }, calls);
+        }
+
+        [Fact]
+        public void TwoArgumentEventDeliversBothValuesUntilUnsubscribed()
+        {
+            var received = new List<(string, bool)>();
+            OnModuleOnScreenEvent.EventAction handler = (key, onScreen) => received.Add((key, onScreen));
+            var onScreenEvent = DPBaseEventAggregator.GetEvent<OnModuleOnScreenEvent>();
+            onScreenEvent.Subscribe(handler);
+            onScreenEvent.Subscribe(handler);
+            onScreenEvent.Publish("DPIAP", true);
+            onScreenEvent.Unsubscribe(handler);
+            onScreenEvent.Publish("DPIAP", false);
+
+            Assert.Equal(new[] { ("DPIAP", true) }, received);
+        }
+    }
+
+    public class ModuleProxyTests
+    {
+        private class GameProxy : DPBaseGameProxy { }
+
+        [Fact]
+        public void ProxyPublishesItsKeyAndDPBaseFollowsItsScreenState()
+        {
+            string initialized = null;
+            OnModuleInitializedEvent.EventAction handler = key => initialized = key;
+            DPBaseEventAggregator.GetEvent<OnModuleInitializedEvent>().Subscribe(handler);
+            var proxy = new GameProxy();
+            proxy.LoadAndInitializeModule();
+            DPBaseEventAggregator.GetEvent<OnModuleInitializedEvent>().Unsubscribe(handler);
+            Assert.Equal(proxy.GetModuleKey(), initialized);
+
+            Assert.False(DPBase.IsOnScreen);
+            DPBaseGameProxy.SetIsModuleOnScreen = true;
+            Assert.True(DPBase.IsOnScreen && proxy.IsModuleOnScreen());
+            DPBaseGameProxy.SetIsModuleOnScreen = false;
+            Assert.False(DPBase.IsOnScreen);
+        }
+    }
+
+    public class RuntimeDataTests
+    {
+        [Fact]
+        public void ShippedResourceIsReadAndDeviceFieldsEndEmptyAndOff()
+        {
+            EngineHost.Reset();
+            var data = new DPBaseData().GetRuntimeCoreData();
+
+            Assert.NotNull(Resources.Load("DPBaseRuntimeData"));
+            Assert.False(data.baseInformationData.forceTestModeOn);
+            Assert.Equal(string.Empty, data.deviceInformationData.advertisingIdentifier);
+            Assert.False(data.deviceInformationData.advertisingIdentifierEnabled);
+        }
+    }
+
+    public class TestModeTests
+    {
+        private static string StoredKey => DPBaseTestModeDataManager.XORencrypt("TestModeData", Application.productName);
+
+        [Fact]
+        public void FreshManagerStoresProductionEncoded()
+        {
+            EngineHost.Reset();
+            var manager = new DPBaseTestModeDataManager();
+
+            Assert.False(manager.Data.IsTestModeEnabled);
+            Assert.Equal(DPBaseTestModeTierType.Production, manager.Data.TestModeTierType);
+            Assert.True(PlayerPrefs.HasKey(StoredKey));
+            var json = DPBaseTestModeDataManager.XORdecrypt(PlayerPrefs.GetString(StoredKey), Application.productName);
+            Assert.Contains("\"isTestModeEnabled\":false", json);
+        }
+
+        [Fact]
+        public void ForcedTestModeTurnsOnSurvivesANewManagerAndEnablesTheLog()
+        {
+            EngineHost.Reset();
+            var runtimeData = DPBase.Instance.RuntimeCoreData.baseInformationData;
+            runtimeData.forceTestModeOn = true;
+            try
+            {
+                Assert.True(new DPBaseTestModeDataManager().Data.IsTestModeEnabled);
+            }
+            finally
+            {
+                runtimeData.forceTestModeOn = false;
+            }
+            Assert.True(new DPBaseTestModeDataManager().Data.IsTestModeEnabled);
+
+            var log = new StringWriter();
+            var console = Console.Out;
+            Console.SetOut(log);
+            DPBase.Instance.TestModeDataManager.SetIsEnabled(false);
+            DPLogger.Log("tag", "hidden");
+            DPBase.Instance.TestModeDataManager.SetIsEnabled(true);
+            DPLogger.Log("tag", "shown");
+            DPBase.Instance.TestModeDataManager.SetIsEnabled(false);
+            Console.SetOut(console);
+            Assert.Equal("tag : shown", log.ToString().Trim());
+        }
+    }
+
+    public class TaskTests
+    {
+        private static IEnumerator Count(List<int> steps)
+        {
+            for (var i = 1; i <= 3; i++)
+            {
+                steps.Add(i);
+                yield return null;
+            }
+        }
+
+        [Fact]
+        public void TaskRunsAcrossFramesAndStopEndsIt()
+        {
+            EngineHost.Reset();
+            var steps = new List<int>();
+            var task = new DPBaseTask(Count(steps), true);
+            Assert.Equal(new[] { 1 }, steps);
+            EngineHost.Step();
+            Assert.Equal(new[] { 1, 2 }, steps);
+
+            task.Stop();
+            EngineHost.Run(3);
+            task.Stop();
+            Assert.Equal(new[] { 1, 2 }, steps);
+        }
+    }
+
+    public class LanguageTests
+    {
+        [Fact]
+        public void KnownTextIsTranslatedForTheSystemLanguageAndUnknownTextKept()
+        {
+            EngineHost.Reset();
+            EngineHost.SystemLanguage = SystemLanguage.German;
+            var loaded = false;
+            DPBaseLanguageManager.Instance.LoadModuleLanguage("DPIAP", () => loaded = true);
+
+            Assert.True(loaded);
+            Assert.Equal("Wiederherstellen", DPBaseLanguageManager.Instance.GetModuleLocalizedText("DPIAP", "Restore", false));
+            Assert.Equal("Buy", DPBaseLanguageManager.Instance.GetModuleLocalizedText("DPIAP", "Buy", false));
+        }
+    }
+}
