@@ -76,6 +76,7 @@ public class ARMovementManager : MonoBehaviour {
     }
 
     public void LookAtCamera(TweenCallback onComplete = null) {
+        isJumping = false;
         transform.DOKill();
         // Y is flattened so the pet only turns around its vertical axis.
         var pos = arSessionManager.Camera.transform.position;
@@ -84,6 +85,7 @@ public class ARMovementManager : MonoBehaviour {
     }
 
     public void LookAt(Vector3 lookAt, TweenCallback onComplete) {
+        isJumping = false;
         transform.DOKill();
         lookAt.y = transform.position.y;
         transform.DOLookAt(lookAt, 0.5f).OnComplete(onComplete);

@@ -64,7 +64,7 @@ public class ARPlaneManager : MonoBehaviour {
             });
         }
 
-        return planes[Random.Range(0, planes.Count)];
+        return planes.Count > 0 ? planes[Random.Range(0, planes.Count)] : null;
     }
 
     public void TogglePlaneVisuals(bool enabled) {
@@ -113,6 +113,7 @@ public class ARPlaneManager : MonoBehaviour {
             ? Instantiate(planePrefabPre15)
             : Instantiate(planePrefabPost15);
         plane.InitializeMesh(arPlaneAnchor);
+        plane.ToggleVisual(isVisible);
         // Dictionary.Add throws if the identifier is already present.
         planesInGame.Add(arPlaneAnchor.identifier, plane);
         var version = !UnityARSessionNativeInterface.IsARKit_1_5_Supported() ? "PRE 1.5 " : "POST 1.5 ";

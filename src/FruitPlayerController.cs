@@ -123,6 +123,7 @@ public class FruitPlayerController : MonoBehaviour
 
 		this.doumi.VisualManager.DoumiModel.HatAttachPoint.gameObject.SetActive(false);
 
+		ListenDrag(true);
 		ResetPlayer();
 	}
 

@@ -121,8 +121,8 @@ public class LevelUpManager : IInitializable
                 mainUI.UiMinigameHub.Close();
             }
 
-            // Peek, not dequeue: the level stays at the front through the popup, progress and
-            // reward steps.
+            // Peek, not dequeue: the level stays at the front through the popup and progress
+            // steps.
             mainUI.LevelUpPopOut.LevelUp(pendingLevelUp.Peek(), OnLevelUpUIClosed);
 
             OnLevelUpEventToggled?.Invoke(true);
@@ -146,6 +146,7 @@ public class LevelUpManager : IInitializable
     private void GiveReward(int level)
     {
         var reward = RewardManager.Instance.GetLevelUpReward(level);
+        pendingLevelUp.Dequeue();
 
         if (reward != null)
         {
@@ -155,8 +156,6 @@ public class LevelUpManager : IInitializable
         {
             OnUnlocksShown(level);
         }
-
-        pendingLevelUp.Dequeue();
     }
 
     private void OnUnlocksShown(int level)

@@ -84,6 +84,7 @@ public class PlayerReward
                 builder.Append(ItemTypeHelper.GetItemName(items[i].ItemID));
                 if (i < items.Length - 1) builder.Append(",");
             }
+            builder.Append(")");
         }
         if (coinAmount != -1) builder.Append(",COINS");
         if (gemAmount != -1) builder.Append(",GEMS");

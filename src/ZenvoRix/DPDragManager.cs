@@ -22,9 +22,8 @@ namespace ZenvoRix
         {
             get
             {
-                // Uses a flag rather than a null check, so after the manager is destroyed this
-                // returns the destroyed instance instead of creating a new one.
-                if (!initialized)
+                // A destroyed manager compares equal to null, so a new one is created.
+                if (instance == null)
                 {
                     //Create GameObject
                     var go = new GameObject("DPDragManager");
@@ -38,7 +37,7 @@ namespace ZenvoRix
 
         private void Awake()
         {
-            if (!initialized)
+            if (instance == null)
             {
                 instance = this;
                 initialized = true;

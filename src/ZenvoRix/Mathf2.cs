@@ -11,14 +11,14 @@ namespace ZenvoRix {
         }
 
 	    /// <summary>
-	    /// Returns min to max inclusive. With min 2 and max 5, a 0..1000 draw scales to 0..3 and is
-	    /// rounded, so 2 and 5 come up half as often as 3 and 4.
+	    /// Returns min to max inclusive, each equally likely: with min 2 and max 5, a 0..1000 draw
+	    /// scales to 0..4 and is floored to 0..3 (a draw of exactly 1000 stays at 3).
 	    /// </summary>
 	    public static int BetterRandomInt( int min, int max ){
             int val = max - min;
             float f1 = Random.Range( 0f, 1000f );
-            float f2 = f1 * val / 1000;      
-            int res = (int)( min + Mathf.RoundToInt(f2) );
+            float f2 = f1 * (val + 1) / 1000;      
+            int res = (int)( min + Mathf.Min(val, (int)f2) );
            return res;
         }
 

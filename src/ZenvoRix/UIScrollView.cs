@@ -69,9 +69,8 @@ namespace ZenvoRix {
             Vector2 position;
 
             if (!Application.isEditor) {
-                // Outside the editor pointerId is used as a touch index, so it must stay below
-                // Input.touchCount.
-                position = Input.GetTouch(_touchId).position;
+                // Outside the editor pointerId is the finger id of the touch, not its index.
+                position = System.Array.Find(Input.touches, t => t.fingerId == _touchId).position;
             } else {
                 position = Input.mousePosition;
             }
@@ -94,7 +93,7 @@ namespace ZenvoRix {
             var position = Vector2.zero;
             if (_dragging) {
                 if (!Application.isEditor) {
-                    position = Input.GetTouch(_touchId).position;
+                    position = System.Array.Find(Input.touches, t => t.fingerId == _touchId).position;
                 } else {
                     position = Input.mousePosition;
                 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's legacy Animation (clips played by time, firing their events), AnimationCurve and a recording Animator; not Unity's code.
+// Stand-in for Unity's legacy Animation (clips by time, with events), AnimationCurve, Animator (records); not Unity's code.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -21,12 +21,9 @@ public class AnimationEvent
 public class AnimationClip : Object
 {
     float len;
-    AnimationEvent[] evs = new AnimationEvent[0];
-    public bool legacy = true;
-    public WrapMode wrapMode;
-    public float length { get => Math.Max(len, evs.Select(e => e.time).DefaultIfEmpty().Max()); set => len = value; }
-    public AnimationEvent[] events { get => evs.ToArray(); set => evs = value.OrderBy(e => e.time).ToArray(); }
-    public void AddEvent(AnimationEvent evt) => events = evs.Append(evt).ToArray();
+    public AnimationEvent[] events = new AnimationEvent[0];
+    public float length { get => events.Select(e => e.time).Append(len).Max(); set => len = value; }
+    public void AddEvent(AnimationEvent evt) => events = events.Append(evt).ToArray();
 }
 
 public class AnimationState
@@ -42,7 +39,7 @@ public class AnimationState
     public float normalizedTime { get => length > 0 ? time / length : 0; set => time = value * length; }
 }
 
-// Instantiate copies an engine component's fields as they are: a clone (another instance id) makes its own copy on first use.
+// Instantiate copies engine components' fields as they are: a clone (new instance id) copies on first use.
 internal static class Owned
 {
     internal static T Get<T>(ref T value, ref int owner, int id, Func<T, T> copy) { if (owner != id) { value = copy(value); owner = id; } return value; }
@@ -51,7 +48,7 @@ internal static class Owned
 public class Animation : Behaviour, IEnumerable
 {
     List<AnimationState> list; int owner;
-    List<AnimationState> states => Owned.Get(ref list, ref owner, GetInstanceID(), l => l?.Select(s => new AnimationState { clip = s.clip, name = s.name, wrapMode = s.wrapMode, speed = s.speed }).ToList() ?? new List<AnimationState>());
+    List<AnimationState> states => Owned.Get(ref list, ref owner, GetInstanceID(), l => l?.Select(s => new AnimationState { clip = s.clip, name = s.name, wrapMode = s.wrapMode }).ToList() ?? new List<AnimationState>());
     public AnimationClip clip; // the default clip, listed under its name
     public WrapMode wrapMode;
     public bool isPlaying => states.Any(s => s.enabled);
@@ -70,7 +67,7 @@ public class Animation : Behaviour, IEnumerable
     public void AddClip(AnimationClip clip, string newName)
     {
         states.RemoveAll(s => s.name == newName);
-        states.Add(new AnimationState { clip = clip, name = newName, wrapMode = clip.wrapMode });
+        states.Add(new AnimationState { clip = clip, name = newName, });
     }
 
     public bool Play() => clip != null && Play(clip.name);
@@ -89,7 +86,7 @@ public class Animation : Behaviour, IEnumerable
     public void Stop(string name) { if (this[name] != null) Stop(this[name]); }
     static void Stop(AnimationState s) { s.enabled = false; s.time = 0; s.fired = -1; }
 
-    // Applies the current pose; there are no curves to apply, and no event fires.
+    // Applies the current pose: there are no curves, and no event fires.
     public void Sample() { }
 
     internal static void AdvanceAll(float dt)
@@ -105,10 +102,10 @@ public class Animation : Behaviour, IEnumerable
             }
     }
 
-    // Sends each event in (fired, upTo] once, on this object; false once a receiver stopped, restarted or destroyed it.
+    // Sends each event in (fired, upTo] once; false if a receiver stopped, restarted or destroyed it.
     bool Fire(AnimationState s, float upTo)
     {
-        foreach (var e in s.clip.events.Where(e => e.time > s.fired && e.time <= upTo))
+        foreach (var e in s.clip.events.Where(e => e.time > s.fired && e.time <= upTo).OrderBy(e => e.time))
         {
             s.fired = e.time;
             var m = GetComponents<MonoBehaviour>().Select(b => Messages.Find(b.GetType(), e.functionName, 1)).FirstOrDefault(x => x != null);
@@ -166,7 +163,7 @@ public struct AnimatorStateInfo
     public bool IsName(string name) => state == name;
 }
 
-// Records parameters and the state it is told to play; there is no state machine.
+// Records parameters and the state played; no state machine.
 public class Animator : Behaviour
 {
     Dictionary<string, object> d; int owner;

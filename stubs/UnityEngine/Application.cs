@@ -1,4 +1,4 @@
-// Stand-in for Unity's Application and SystemLanguage (UnityEngine); not Unity's code. Values come from EngineHost.
+// Stand-in for Unity's Application and SystemLanguage (UnityEngine); not Unity's code.
 using System.IO;
 
 namespace UnityEngine;
@@ -21,6 +21,6 @@ public static class Application
     public static SystemLanguage systemLanguage => EngineHost.SystemLanguage;
     // A fresh temp folder per EngineHost.Reset.
     public static string persistentDataPath => Directory.CreateDirectory(Path.Combine(EngineHost.TempRoot, "data" + EngineHost.resets)).FullName;
-    // This platform has no advertising identifier: false, and the callback is never called.
+    // No advertising id here: false, and no callback.
     public static bool RequestAdvertisingIdentifierAsync(AdvertisingIdentifierCallback delegateMethod) => false;
 }

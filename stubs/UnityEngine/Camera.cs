@@ -5,7 +5,7 @@ namespace UnityEngine;
 
 public static class Screen
 {
-    // Host-set (EngineHost.SetScreen); default 1920x1080 (landscape) at 160 dpi.
+    // EngineHost.SetScreen; default 1920x1080 at 160 dpi.
     public static int width => EngineHost.S.width;
     public static int height => EngineHost.S.height;
     public static float dpi => EngineHost.S.dpi;
@@ -19,8 +19,6 @@ public class Camera : Behaviour
     public bool orthographic;
     public float orthographicSize = 5f;
     public float aspect => (float)Screen.width / Screen.height;
-    public int pixelWidth => Screen.width;
-    public int pixelHeight => Screen.height;
 
     // The first enabled camera on an active object tagged "MainCamera", or null.
     public static Camera main
@@ -33,7 +31,7 @@ public class Camera : Behaviour
         }
     }
 
-    // Half extents of the view at depth 1 (perspective) or absolute (orthographic).
+    // Half extents of the view at that depth.
     Vector2 HalfExtent(float depth)
     {
         float hh = orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * depth;
@@ -60,7 +58,7 @@ public class Camera : Behaviour
     public Vector3 WorldToScreenPoint(Vector3 p) => ViewportToScreenPoint(WorldToViewportPoint(p));
     public Ray ScreenPointToRay(Vector3 s) => ViewportPointToRay(ScreenToViewportPoint(s));
 
-    // Starts on the near plane, points away from the camera through the point.
+    // From the near plane, away from the camera through the point.
     public Ray ViewportPointToRay(Vector3 v)
     {
         var near = ViewportToWorldPoint(new Vector3(v.x, v.y, nearClipPlane));

@@ -1,6 +1,5 @@
 // Stand-in for Unity's Color (UnityEngine); not Unity's code.
 using System;
-using System.Globalization;
 #pragma warning disable CS0660, CS0661
 
 namespace UnityEngine;
@@ -12,8 +11,6 @@ public struct Color
     public Color(float r, float g, float b, float a = 1f) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
     public static Color white => new(1, 1, 1);
-    public static Color black => new(0, 0, 0);
-    public static Color clear => new(0, 0, 0, 0);
     public static Color red => new(1, 0, 0);
     public static Color blue => new(0, 0, 1);
     public static Color magenta => new(1, 0, 1);
@@ -21,9 +18,7 @@ public struct Color
     public static Color Lerp(Color x, Color y, float t) => x + (y - x) * Mathf.Clamp01(t);
     public static Color operator +(Color x, Color y) => new(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a);
     public static Color operator -(Color x, Color y) => new(x.r - y.r, x.g - y.g, x.b - y.b, x.a - y.a);
-    public static Color operator *(Color x, Color y) => new(x.r * y.r, x.g * y.g, x.b * y.b, x.a * y.a);
     public static Color operator *(Color x, float f) => new(x.r * f, x.g * f, x.b * f, x.a * f);
     public static bool operator ==(Color x, Color y) { var d = x - y; return d.r * d.r + d.g * d.g + d.b * d.b + d.a * d.a < 1e-10f; }
     public static bool operator !=(Color x, Color y) => !(x == y);
-    public override string ToString() => string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Component, Behaviour, MonoBehaviour and ScriptableObject (UnityEngine); not Unity's code.
+// Stand-in for Unity's Component, Behaviour, MonoBehaviour, ScriptableObject (UnityEngine); not Unity's code.
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -13,8 +13,7 @@ public class Component : Object
     public GameObject gameObject => go;
     public Transform transform => go?.transform;
     public string tag { get => go.tag; set => go.tag = value; }
-    public override string name { get => go?.name ?? base.name; set { if (go is null) base.name = value; else go.name = value; } }
-    public bool CompareTag(string tag) => go.CompareTag(tag);
+    public override string name { get => go.name; set => go.name = value; }
     public T GetComponent<T>() => go.GetComponent<T>();
     public T[] GetComponents<T>() => go.GetComponents<T>();
     public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
@@ -73,22 +72,20 @@ public class MonoBehaviour : Behaviour
     // Runs at once up to the first yield; null on an inactive object.
     public Coroutine StartCoroutine(IEnumerator routine)
     {
-        if (go.activeInHierarchy) return Coroutine.Start(this, routine);
+        if (go.activeInHierarchy) return new Coroutine(this, routine);
         Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
         return null;
     }
     public void StopCoroutine(Coroutine routine) => routine?.Stop();
-    public void StopAllCoroutines() => Coroutine.StopAll(this);
 }
 
 public class ScriptableObject : Object { }
 
-// Engine messages by name, private ones too (cached per type); an exception is logged and kept in EngineHost.Exceptions.
+// Messages by name, private ones too; exceptions go to EngineHost.Report.
 internal static class Messages
 {
     static readonly ConcurrentDictionary<(Type, string, int), MethodInfo> cache = new();
 
-    // The most derived method of that name with `args` parameters, else with none.
     internal static MethodInfo Find(Type type, string name, int args) => cache.GetOrAdd((type, name, args), k =>
     {
         for (var t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Object); t = t.BaseType)
@@ -106,7 +103,6 @@ internal static class Messages
         if (m == null) return false;
         try { m.Invoke(target, m.GetParameters().Length == 0 ? null : args); }
         catch (TargetInvocationException e) { EngineHost.Report(e.InnerException); }
-        catch (ArgumentException e) { EngineHost.Report(e); }
         return true;
     }
 }

@@ -9,7 +9,6 @@ namespace UnityEngine;
 public class YieldInstruction { }
 public sealed class WaitForSeconds(float seconds) : YieldInstruction { internal readonly float seconds = seconds; }
 
-// Runs as a nested iterator: waits while keepWaiting.
 public abstract class CustomYieldInstruction : IEnumerator
 {
     public abstract bool keepWaiting { get; }
@@ -25,7 +24,6 @@ public class AsyncOperation : YieldInstruction
     public float progress { get; internal set; }
     public bool allowSceneActivation { get; set; } = true;
     public event Action<AsyncOperation> completed;
-    // Called by whatever does the work (e.g. the SceneManager) when it is finished.
     internal void Complete()
     {
         if (isDone) return;
@@ -34,7 +32,7 @@ public class AsyncOperation : YieldInstruction
     }
 }
 
-// A stack of iterators (a yielded IEnumerator runs inside at once) and what the top one waits for.
+// A stack of iterators (a yielded IEnumerator runs inside at once).
 public sealed class Coroutine : YieldInstruction
 {
     internal static readonly List<Coroutine> running = new();
@@ -45,15 +43,13 @@ public sealed class Coroutine : YieldInstruction
     int yieldFrame;
     internal bool done;
 
-    internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
+    internal Coroutine(MonoBehaviour owner, IEnumerator routine)
     {
-        var c = new Coroutine(owner);
-        c.stack.Push(routine ?? throw new ArgumentNullException(nameof(routine)));
-        running.Add(c);
-        c.Advance();
-        return c;
+        this.owner = owner;
+        stack.Push(routine);
+        running.Add(this);
+        Advance();
     }
-    Coroutine(MonoBehaviour owner) => this.owner = owner;
 
     internal void Stop() { done = true; running.Remove(this); }
     internal static void StopAll(MonoBehaviour owner) => running.Where(c => ReferenceEquals(c.owner, owner)).ToList().ForEach(c => c.Stop());

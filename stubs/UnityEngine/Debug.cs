@@ -1,4 +1,4 @@
-// Stand-in for Unity's Debug (UnityEngine); not Unity's code. Logs to the console.
+// Stand-in for Unity's Debug (UnityEngine); not Unity's code.
 using System;
 
 namespace UnityEngine;

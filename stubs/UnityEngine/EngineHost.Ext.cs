@@ -20,14 +20,14 @@ public static partial class EngineHost
     }
     internal static Settings S = new Settings();
 
-    // Mouse in screen pixels (z is 0); buttons and keys stay held until released; Down/Up show for one frame.
+    // Mouse in screen pixels (z 0); buttons/keys held until released; Down/Up show for one frame.
     public static Vector3 MousePosition { get => Input.mouse; set => Input.mouse = new Vector3(value.x, value.y, 0); }
     public static void SetMouseButton(int button, bool down) => Input.Set(button, down);
     public static void SetKey(KeyCode key, bool down) => Input.Set(1000 + (int)key, down);
-    // The touches now; after each frame Began/Moved ones become Stationary and Ended/Canceled ones go.
+    // After each frame Began/Moved touches become Stationary, Ended/Canceled ones go.
     public static void SetTouches(params Touch[] touches) => Input.touchList = new List<Touch>(touches);
     public static void SetScreen(int width, int height, float dpi = 160) { S.width = width; S.height = height; S.dpi = dpi; }
-    // A scene's builder creates its objects; a load completes at the start of the next frame.
+    // The builder creates the scene's objects; loads complete at the start of the next frame.
     public static void RegisterScene(string name, Action build) => SceneManager.builders[name] = build;
     // Sorting layers in drawing order; "Default" (id 0) goes first if not listed.
     public static void SetSortingLayers(params string[] namesInOrder)

@@ -1,9 +1,7 @@
 // The host's side of the engine stand-in: tests and the example play Unity through it. Not Unity's API.
-// For the other stand-in parts: GameObject.all (live objects; go.components[0] is the Transform),
-// GameObject.DestroySceneObjects() (destroys every root not DontDestroyOnLoad, at once), GameObject.currentScene and
-// go.scene (scene handle stamped on new objects; -1 = DontDestroyOnLoad), Object.dontDestroyOnLoad, AsyncOperation.Complete()
-// and .progress, Component.CallMessage / Messages.Find (messages by name, private too), EngineHost.Report(exception),
-// Time.inFixedStep. The engine sends its messages to MonoBehaviours only.
+// Internals: GameObject.all, .DestroySceneObjects() (roots not DontDestroyOnLoad), .currentScene / go.scene (-1 =
+// DontDestroyOnLoad), AsyncOperation.Complete(), Component.CallMessage, Messages.Find, Report, Time.inFixedStep.
+// Messages go to MonoBehaviours only.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -17,29 +15,24 @@ public static partial class EngineHost
     internal static int resets;
     static string prefsPath;
 
-    // Exceptions from messages and coroutines: logged, and the frame goes on, as in Unity.
+    // Thrown by messages and coroutines: logged, and the frame goes on.
     public static readonly List<Exception> Exceptions = new();
     public static bool IsEditor { get; set; }
     public static string ProductName { get; set; } = "Game";
     public static SystemLanguage SystemLanguage { get; set; } = SystemLanguage.English;
     // Setting it (re)loads PlayerPrefs from that file; null is a default temp file.
     public static string PlayerPrefsPath { get => prefsPath ?? Path.Combine(TempRoot, "playerprefs.json"); set { prefsPath = value; PlayerPrefs.Load(); } }
-    // Drops unsaved PlayerPrefs and reads the file again, as a restarted app does.
     public static void ReloadPlayerPrefs() => PlayerPrefs.Load();
-    // What Resources.Load(path) answers, e.g. a prefab.
     public static void RegisterResource(string path, Object asset) => Resources.registered[path] = asset;
 
-    internal static void Report(Exception e)
-    {
-        Exceptions.Add(e);
-        Debug.LogException(e);
-    }
+    internal static void Report(Exception e) { Exceptions.Add(e); Debug.LogException(e); }
 
-    // Destroys every object at once; clears time, coroutines, registries and settings. PlayerPrefs are read again from
-    // a path the host set; the default file is deleted, so they start empty.
+    // Destroys everything at once, clears state. PlayerPrefs: read again from a path the host set, else start empty.
     public static void Reset()
     {
-        foreach (var g in GameObject.all.ToArray()) if (g.transform.parent is null) g.DestroyNow();
+        // Objects made in an OnDestroy during the teardown go too (a few passes at most).
+        for (int pass = 0; pass < 5 && GameObject.all.Count > 0; pass++)
+            foreach (var g in GameObject.all.ToArray()) if (g.transform.parent is null) g.DestroyNow();
         GameObject.all.Clear();
         GameObject.currentScene = 0;
         Object.pending.Clear();
@@ -76,7 +69,6 @@ public static partial class EngineHost
 
     public static void Run(int frames, float dt = 1f / 60f) { for (int i = 0; i < frames; i++) Step(dt); }
     public static void RunSeconds(float seconds, float dt = 1f / 60f) => Run((int)Math.Ceiling(seconds / dt - 1e-4), dt);
-    // Steps until the condition holds (checked before each frame); false if it still fails after maxFrames.
     public static bool RunUntil(Func<bool> condition, int maxFrames = 10000, float dt = 1f / 60f)
     {
         for (int i = 0; i < maxFrames && !condition(); i++) Step(dt);
@@ -92,11 +84,11 @@ public static partial class EngineHost
 // The per-frame parts that ENGINE-EXT implements (EngineHooks.Ext.cs).
 internal static partial class EngineHooks
 {
-    static partial void OnReset();            // EngineHost.Reset: clear input, scenes, physics state, screen
-    static partial void OnFrameBegin();       // start of Step, after time advanced: finish pending scene loads, input edges
+    static partial void OnReset();                           // in EngineHost.Reset
+    static partial void OnFrameBegin();                      // after time advanced: scene loads, input edges
     static partial void OnPhysicsStep(float fixedDeltaTime); // after each FixedUpdate pass
-    static partial void OnAfterUpdate();      // after Update and coroutines: animations, tweens-free engine parts
-    static partial void OnFrameEnd();         // after end-of-frame destroys: clear per-frame input flags
+    static partial void OnAfterUpdate();                     // after Update and coroutines: animations
+    static partial void OnFrameEnd();                        // after end-of-frame destroys
     internal static void Reset() => OnReset();
     internal static void FrameBegin() => OnFrameBegin();
     internal static void PhysicsStep(float fixedDeltaTime) => OnPhysicsStep(fixedDeltaTime);

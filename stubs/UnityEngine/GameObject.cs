@@ -23,7 +23,6 @@ public sealed class GameObject : Object
     }
 
     public Transform transform => t;
-    public GameObject gameObject => this;
     public string tag { get; set; } = "Untagged";
     public int layer { get; set; }
     public bool CompareTag(string tag) => this.tag == tag;
@@ -37,7 +36,6 @@ public sealed class GameObject : Object
         Refresh();
     }
 
-    // Awake/OnEnable or OnDisable for this object and its children.
     internal void Refresh()
     {
         if (destroyed) return;
@@ -76,8 +74,7 @@ public sealed class GameObject : Object
     public void SendMessage(string methodName, object value = null)
     {
         if (!activeInHierarchy) return;
-        foreach (var mb in components.OfType<MonoBehaviour>().ToArray())
-            if (value == null) Messages.Call(mb, methodName); else Messages.Call(mb, methodName, value);
+        foreach (var mb in components.OfType<MonoBehaviour>().ToArray()) Messages.Call(mb, methodName, value == null ? [] : [value]);
     }
 
     public static GameObject[] FindGameObjectsWithTag(string tag) => all.Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
@@ -91,10 +88,7 @@ public sealed class GameObject : Object
     {
         if (destroyed) return;
         var tree = t.Tree();
-        var scripts = tree.OfType<MonoBehaviour>().ToList();
-        scripts.ForEach(mb => mb.Sleep());
-        foreach (var mb in scripts) if (mb.awoken) Messages.Call(mb, "OnDestroy");
-        scripts.ForEach(Coroutine.StopAll);
+        foreach (var c in tree) c.DestroyNow();
         foreach (var c in tree) c.destroyed = c.go.destroyed = true;
         all.RemoveAll(g => g.destroyed);
         t.SetParent(null, false);

@@ -1,5 +1,4 @@
 // Stand-in for Unity's Plane, Ray, Bounds and LayerMask (UnityEngine); not Unity's code.
-using System;
 
 namespace UnityEngine;
 
@@ -10,7 +9,7 @@ public struct Plane(Vector3 inNormal, float d)
     public float distance { get; set; } = d;
     public float GetDistanceToPoint(Vector3 p) => Vector3.Dot(normal, p) + distance;
     public Vector3 ClosestPointOnPlane(Vector3 p) => p - normal * GetDistanceToPoint(p);
-    // Writes the signed distance along the ray also when the plane is behind it (then false).
+    // The signed distance also when the plane is behind (then false).
     public bool Raycast(Ray ray, out float enter)
     {
         float vdot = Vector3.Dot(ray.direction, normal);
@@ -35,18 +34,13 @@ public struct Bounds(Vector3 center, Vector3 size)
     public Vector3 min => center - extents;
     public Vector3 max => center + extents;
     public void SetMinMax(Vector3 min, Vector3 max) => (extents, center) = ((max - min) * 0.5f, (max + min) * 0.5f);
-    public Vector3 ClosestPoint(Vector3 p) => Vector3.Min(Vector3.Max(p, min), max);
-    public bool Contains(Vector3 p) => ClosestPoint(p) == p;
     public void Encapsulate(Vector3 p) => SetMinMax(Vector3.Min(min, p), Vector3.Max(max, p));
-    public void Encapsulate(Bounds b) { Encapsulate(b.min); Encapsulate(b.max); }
     public bool Intersects(Bounds b) => min.x <= b.max.x && max.x >= b.min.x && min.y <= b.max.y && max.y >= b.min.y && min.z <= b.max.z && max.z >= b.min.z;
 }
 
-[Serializable]
 public struct LayerMask
 {
-    [SerializeField] int m_Mask;
-    public int value { get => m_Mask; set => m_Mask = value; }
-    public static implicit operator int(LayerMask mask) => mask.m_Mask;
-    public static implicit operator LayerMask(int mask) => new() { m_Mask = mask };
+    public int value { get; set; }
+    public static implicit operator int(LayerMask mask) => mask.value;
+    public static implicit operator LayerMask(int mask) => new() { value = mask };
 }

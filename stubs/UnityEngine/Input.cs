@@ -1,5 +1,4 @@
 // Stand-in for Unity's Input, Touch, TouchPhase and KeyCode, over state the host sets (EngineHost.Ext.cs); not Unity's code.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -7,16 +6,14 @@ namespace UnityEngine;
 
 public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
-public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, LeftShift = 304, LeftControl = 306, LeftAlt = 308 }
+public enum KeyCode { None = 0, Return = 13, Escape = 27, Space = 32, LeftShift = 304, LeftControl = 306, LeftAlt = 308 }
 
 public struct Touch
 {
-    public int fingerId;
-    public Vector2 position;
-    public Vector2 deltaPosition;
+    public int fingerId, tapCount;
+    public Vector2 position, deltaPosition;
     public float deltaTime;
     public TouchPhase phase;
-    public int tapCount;
 }
 
 public static class Input
@@ -56,5 +53,5 @@ public static class Input
     public static bool GetKeyUp(KeyCode key) => up.Contains(1000 + (int)key);
     public static int touchCount => touchList.Count;
     public static Touch[] touches => touchList.ToArray();
-    public static Touch GetTouch(int index) => index >= 0 && index < touchList.Count ? touchList[index] : throw new ArgumentException("Index out of bounds.");
+    public static Touch GetTouch(int index) => touchList[index];
 }

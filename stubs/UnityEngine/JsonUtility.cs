@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 
@@ -10,32 +11,35 @@ namespace UnityEngine;
 
 public static class JsonUtility
 {
-    // Public and [SerializeField] fields (not readonly, static or [NonSerialized]) of a type Unity serializes: primitives,
-    // strings, enums (as ints), [Serializable] non-Unity-object types, and arrays/List<T> of those. No properties.
+    // Public and [SerializeField] fields of primitives, strings, enums (ints), [Serializable] types, arrays/lists of those.
     sealed class FieldsOnly : DefaultContractResolver
     {
-        protected override List<MemberInfo> GetSerializableMembers(Type type)
+        protected override IList<JsonProperty> CreateProperties(Type type, MemberSerialization ms)
         {
-            var fields = new List<MemberInfo>();
-            for (var t = type; t != null && t != typeof(object) && t != typeof(Object); t = t.BaseType)
-                fields.InsertRange(0, t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                    .Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !f.IsInitOnly && Serialized(f.FieldType)));
-            return fields;
+            var chain = new List<Type>();
+            for (var t = type; t != typeof(object) && t != typeof(Object) && t != typeof(ValueType); t = t.BaseType) chain.Insert(0, t);
+            return chain.SelectMany(t => t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                .Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !f.IsInitOnly && Serialized(f.FieldType))
+                .Select(f =>
+                {
+                    var p = CreateProperty(f, ms);
+                    (p.Readable, p.Writable, p.Ignored) = (true, true, false);
+                    return p;
+                }).ToList();
         }
 
-        protected override IList<JsonProperty> CreateProperties(Type type, MemberSerialization memberSerialization) =>
-            GetSerializableMembers(type).Select(m =>
-            {
-                var p = CreateProperty(m, memberSerialization);
-                p.Readable = p.Writable = true;
-                p.Ignored = false;
-                return p;
-            }).ToList();
+        // Like Unity, builds objects that have no parameterless constructor without calling one.
+        protected override JsonObjectContract CreateObjectContract(Type type)
+        {
+            var c = base.CreateObjectContract(type);
+            c.DefaultCreator ??= () => RuntimeHelpers.GetUninitializedObject(type);
+            return c;
+        }
 
-        static bool Serialized(Type t) => t.IsArray ? t.GetArrayRank() == 1 && Element(t.GetElementType())
+        static bool Serialized(Type t) => t.IsArray ? Element(t.GetElementType())
             : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? Element(t.GetGenericArguments()[0]) : Element(t);
         static bool Element(Type t) => t.IsPrimitive || t.IsEnum || t == typeof(string)
-            || !typeof(Object).IsAssignableFrom(t) && !t.IsGenericType && !t.IsAbstract && t.IsDefined(typeof(SerializableAttribute), false);
+            || !typeof(Object).IsAssignableFrom(t) && !t.IsGenericType && t.IsDefined(typeof(SerializableAttribute), false);
     }
 
     static readonly JsonSerializerSettings settings = new()
@@ -47,22 +51,10 @@ public static class JsonUtility
 
     public static string ToJson(object obj, bool prettyPrint = false) =>
         obj == null ? "" : JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, settings);
+    public static T FromJson<T>(string json) => string.IsNullOrEmpty(json) ? default : Parse(() => JsonConvert.DeserializeObject<T>(json, settings));
+    public static void FromJsonOverwrite(string json, object objectToOverwrite) => Parse(() => { JsonConvert.PopulateObject(json, objectToOverwrite, settings); return 0; });
 
-    public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
-    public static object FromJson(string json, Type type)
-    {
-        if (typeof(Object).IsAssignableFrom(type)) throw new ArgumentException("Cannot deserialize JSON to new instances of type '" + type.Name + ".'");
-        return string.IsNullOrEmpty(json) ? null : Parse(() => JsonConvert.DeserializeObject(json, type, settings));
-    }
-
-    public static void FromJsonOverwrite(string json, object objectToOverwrite)
-    {
-        if (objectToOverwrite == null) throw new ArgumentNullException(nameof(objectToOverwrite));
-        if (!string.IsNullOrEmpty(json)) Parse(() => { JsonConvert.PopulateObject(json, objectToOverwrite, settings); return null; });
-    }
-
-    // Malformed JSON throws ArgumentException, as Unity's does.
-    static object Parse(Func<object> read)
+    static T Parse<T>(Func<T> read)
     {
         try { return read(); }
         catch (JsonException e) { throw new ArgumentException("JSON parse error: " + e.Message, e); }

@@ -5,7 +5,7 @@ namespace UnityEngine;
 
 public static class Mathf
 {
-    public const float PI = MathF.PI, Infinity = float.PositiveInfinity, Deg2Rad = PI / 180f, Rad2Deg = 180f / PI;
+    public const float PI = MathF.PI, Deg2Rad = PI / 180f, Rad2Deg = 180f / PI;
     public static readonly float Epsilon = float.Epsilon;
 
     public static float Abs(float f) => MathF.Abs(f);
@@ -29,7 +29,6 @@ public static class Random
 {
     static System.Random rng = new();
     public static void InitState(int seed) => rng = new System.Random(seed);
-    // In [0, 1], both ends included.
     public static float value => rng.Next(0, (1 << 24) + 1) / (float)(1 << 24);
     public static float Range(float min, float max) => min + (max - min) * value;
     // In [min, max): max only when min == max.

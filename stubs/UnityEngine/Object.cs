@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 #pragma warning disable CS0660, CS0661 // Equals by identity
 
 namespace UnityEngine;
@@ -19,7 +18,6 @@ public class Object
 
     public virtual string name { get => objectName ?? ""; set => objectName = value; }
     public int GetInstanceID() => id;
-    public override string ToString() => name + " (" + GetType().FullName + ")";
 
     // A destroyed object equals null and is false.
     static bool Dead(Object o) => o is null || o.destroyed;
@@ -28,7 +26,6 @@ public class Object
     public static implicit operator bool(Object o) => !Dead(o);
 
     internal virtual void DestroyNow() => destroyed = true;
-    // At the end of the frame (EngineHost.Step), or t seconds later.
     public static void Destroy(Object obj, float t = 0f) { if (!Dead(obj)) pending.Add((obj, Time.time + t)); }
     public static void DestroyImmediate(Object obj) { if (!Dead(obj)) obj.DestroyNow(); }
     internal static void DestroyPending()
@@ -63,30 +60,19 @@ public class Object
         return (T)map[original];
     }
 
-    // Built inactive, so that Awake/OnEnable run once every clone has its fields.
+    // Built inactive: Awake/OnEnable run once all fields are set.
     static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
     {
         var go = new GameObject(src.name) { active = false, tag = src.tag, layer = src.layer };
         map[src] = go;
-        foreach (var c in src.components)
-        {
-            var t = c.GetType();
-            if (c is Transform) { map[c] = go.AddComponent(t); continue; }
-            Component copy;
-            try { copy = (Component)Activator.CreateInstance(t, true); }
-            catch (MissingMethodException) { copy = (Component)RuntimeHelpers.GetUninitializedObject(t); }
-            copy.go = go;
-            go.components.Add(copy);
-            map[c] = copy;
-        }
+        foreach (var c in src.components) map[c] = go.AddComponent(c.GetType());
         foreach (Transform child in src.transform) CloneTree(child.gameObject, map).transform.SetParent(go.transform, false);
         return go;
     }
 
     static readonly Type[] coreTypes = { typeof(GameObject), typeof(Component), typeof(Behaviour), typeof(MonoBehaviour), typeof(Transform) };
 
-    // Engine components (this assembly) keep all their fields, scripts their serialized ones; references to objects of
-    // the original point to their clones; arrays and lists are copied.
+    // Engine components keep all fields, scripts their serialized ones; references into the original go to the clone.
     static void CopyFields(Object from, Object to, Dictionary<Object, Object> map)
     {
         if (from is Transform ft) ((Transform)to).CopyPose(ft);

@@ -1,4 +1,4 @@
-// Stand-in for Unity's 3D physics (collider raycasts, Rigidbody, trigger/collision messages from bounds overlaps); not Unity's code.
+// Stand-in for Unity's 3D physics (collider raycasts, Rigidbody, trigger/collision messages from overlaps); not Unity's code.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -22,7 +22,6 @@ public class Collision
     public Vector3 relativeVelocity;
     public GameObject gameObject => collider.gameObject;
     public Transform transform => collider.transform;
-    public Rigidbody rigidbody => collider.attachedRigidbody;
 }
 
 public abstract class Collider : Component
@@ -113,7 +112,7 @@ public class Rigidbody : Component
 
     public Vector3 position { get => transform.position; set => transform.position = value; }
     public void MovePosition(Vector3 p) => position = p;
-    // Force/Acceleration act over the next step; Impulse/VelocityChange change the velocity at once. Unit inertia.
+    // Force/Acceleration act in the next step, Impulse/VelocityChange at once; unit inertia.
     public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force) => Add(ref velocity, ref force, f, mode);
     public void AddTorque(Vector3 t, ForceMode mode = ForceMode.Force) => Add(ref angularVelocity, ref torque, t, mode);
     void Add(ref Vector3 v, ref Vector3 acc, Vector3 f, ForceMode m)
@@ -170,15 +169,14 @@ public static class Physics
     internal static void Step(float dt)
     {
         foreach (var rb in Object.FindObjectsOfType<Rigidbody>()) rb.Integrate(dt);
-        var cols = Object.FindObjectsOfType<Collider>().Where(c => c.Live).ToList();
+        var cols = Object.FindObjectsOfType<Collider>().Where(c => c.Live).Select(c => (c, c.bounds, c.attachedRigidbody)).ToList();
         var now = new Dictionary<(Collider, Collider), bool>();
         for (int i = 0; i < cols.Count; i++)
             for (int j = i + 1; j < cols.Count; j++)
             {
-                Collider a = cols[i], b = cols[j];
-                Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+                var ((a, ab, ra), (b, bb, rb)) = (cols[i], cols[j]);
                 bool trigger = a.isTrigger || b.isTrigger;
-                if (ra == rb || !trigger && (ra == null || ra.isKinematic) && (rb == null || rb.isKinematic) || !a.bounds.Intersects(b.bounds)) continue;
+                if (ra == rb || !trigger && (ra == null || ra.isKinematic) && (rb == null || rb.isKinematic) || !ab.Intersects(bb)) continue;
                 now[contacts.ContainsKey((b, a)) ? (b, a) : (a, b)] = trigger;
             }
         var prev = contacts; contacts = now;

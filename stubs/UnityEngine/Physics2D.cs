@@ -20,7 +20,6 @@ public class Collider2D : Component
     public bool enabled = true, isTrigger;
     public Vector2 offset;
     internal virtual Vector2 Half => Vector2.zero;
-    public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
     internal bool Live => this != null && enabled && gameObject.activeInHierarchy;
     Vector2 Local(Vector2 p) => (Vector2)transform.InverseTransformPoint(new Vector3(p.x, p.y, transform.position.z)) - offset;
     bool Inside(Vector2 l) => Mathf.Abs(l.x) <= Half.x && Mathf.Abs(l.y) <= Half.y;

@@ -9,7 +9,6 @@ public static class PlayerPrefs
 {
     static Dictionary<string, string> values = new();
 
-    // Drops unsaved values and reads the file, if there is one.
     internal static void Load() => values = File.Exists(EngineHost.PlayerPrefsPath)
         ? JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(EngineHost.PlayerPrefsPath)) : new();
 
@@ -20,7 +19,8 @@ public static class PlayerPrefs
 
     public static void Save()
     {
-        Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(EngineHost.PlayerPrefsPath)));
-        File.WriteAllText(EngineHost.PlayerPrefsPath, JsonConvert.SerializeObject(values, Formatting.Indented));
+        var path = Path.GetFullPath(EngineHost.PlayerPrefsPath);
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
+        File.WriteAllText(path, JsonConvert.SerializeObject(values));
     }
 }

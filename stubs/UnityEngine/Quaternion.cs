@@ -12,8 +12,7 @@ public struct Quaternion
 
     public static Quaternion identity => new(0, 0, 0, 1);
     public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-    public Quaternion normalized { get { float m = MathF.Sqrt(Dot(this, this)); return m < 1e-20f ? identity : Scaled(this, 1 / m); } }
-    static Quaternion Scaled(Quaternion q, float f) => new(q.x * f, q.y * f, q.z * f, q.w * f);
+    public Quaternion normalized { get { float m = MathF.Sqrt(Dot(this, this)); return m < 1e-20f ? identity : new(x / m, y / m, z / m, w / m); } }
 
     public static Quaternion AngleAxis(float angle, Vector3 axis)
     {
@@ -39,7 +38,6 @@ public struct Quaternion
     static Vector3 Deg(float x, float y, float z) => new(Deg(x), Deg(y), Deg(z));
     static float Deg(float r) { float d = Mathf.Repeat(r * Mathf.Rad2Deg, 360f); return d >= 360f ? 0f : d; }
 
-    // Forward along `forward`, up leaning to `upwards` (world up by default).
     public static Quaternion LookRotation(Vector3 forward, Vector3? upwards = null)
     {
         var f = forward.normalized;
@@ -57,22 +55,19 @@ public struct Quaternion
         return AngleAxis(180f, axis.sqrMagnitude > 1e-12f ? axis : Vector3.Cross(from, Vector3.up));
     }
 
-    public static Quaternion Inverse(Quaternion q) { float n = Dot(q, q); return n < 1e-20f ? identity : Scaled(new(-q.x, -q.y, -q.z, q.w), 1 / n); }
+    public static Quaternion Inverse(Quaternion q) => new(-q.x, -q.y, -q.z, q.w);
 
-    // t clamped to [0, 1]; the shorter way round; normalized.
-    public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
-    {
-        t = Mathf.Clamp01(t);
-        if (Dot(a, b) < 0) b = Scaled(b, -1);
-        return new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t).normalized;
-    }
+    // t clamped; the shorter way round.
+    public static Quaternion Lerp(Quaternion a, Quaternion b, float t) => Mix(a, b, 1 - Mathf.Clamp01(t), Mathf.Clamp01(t));
     public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
     {
+        float th = MathF.Acos(Math.Min(MathF.Abs(Dot(a, b)), 1f)), s = MathF.Sin(th);
         t = Mathf.Clamp01(t);
-        float d = Dot(a, b);
-        if (d < 0) { d = -d; b = Scaled(b, -1); }
-        if (d > 0.9995f) return Lerp(a, b, t);
-        float th = MathF.Acos(d), wa = MathF.Sin((1 - t) * th), wb = MathF.Sin(t * th);
+        return s < 1e-3f ? Lerp(a, b, t) : Mix(a, b, MathF.Sin((1 - t) * th) / s, MathF.Sin(t * th) / s);
+    }
+    static Quaternion Mix(Quaternion a, Quaternion b, float wa, float wb)
+    {
+        if (Dot(a, b) < 0) wb = -wb;
         return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb).normalized;
     }
 
@@ -89,5 +84,4 @@ public struct Quaternion
     }
     public static bool operator ==(Quaternion a, Quaternion b) => Dot(a, b) > 0.999999f;
     public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
-    public override string ToString() => Vector3.F(x, y, z, w);
 }

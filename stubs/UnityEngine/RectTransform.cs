@@ -1,21 +1,13 @@
 // Stand-in for Unity's RectTransform and Rect; not Unity's code. Overlay UI: world units are screen pixels.
 // anchoredPosition = pivot's localPosition minus the anchor reference point in the parent's rect; a root
 // RectTransform (the canvas) has no parent rect: its size is sizeDelta and it sits at its position.
-using System;
-
 namespace UnityEngine;
 
 public struct Rect
 {
     public float x, y, width, height;
     public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-    public float xMin => x;
-    public float yMin => y;
-    public float xMax => x + width;
-    public float yMax => y + height;
     public Vector2 size => new Vector2(width, height);
-    public Vector2 center => new Vector2(x + width / 2, y + height / 2);
-    public bool Contains(Vector2 p) => p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
 }
 
 public class RectTransform : Transform
@@ -53,9 +45,6 @@ public class RectTransform : Transform
     {
         if (fourCornersArray == null || fourCornersArray.Length < 4) { Debug.LogError("Calling GetWorldCorners with an array that is null or has less than 4 elements."); return; }
         var r = rect;
-        fourCornersArray[0] = TransformPoint(new Vector3(r.xMin, r.yMin));
-        fourCornersArray[1] = TransformPoint(new Vector3(r.xMin, r.yMax));
-        fourCornersArray[2] = TransformPoint(new Vector3(r.xMax, r.yMax));
-        fourCornersArray[3] = TransformPoint(new Vector3(r.xMax, r.yMin));
+        for (int i = 0; i < 4; i++) fourCornersArray[i] = TransformPoint(new Vector3(r.x + (i > 1 ? r.width : 0), r.y + (i % 3 > 0 ? r.height : 0)));
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's renderers, sprites, sorting layers, Gizmos, particles and audio (values kept, nothing drawn or heard); not Unity's code.
+// Stand-in for Unity's renderers, sorting layers, Gizmos, particles, audio (values kept, nothing drawn/heard); not Unity's code.
 using System.Collections.Generic;
 
 namespace UnityEngine;
@@ -21,7 +21,7 @@ public class SpriteRenderer : Renderer
 
 public class MeshRenderer : Renderer { }
 
-// Layers come from EngineHost.SetSortingLayers in drawing order: "Default" has id 0 and value 0, the ones after it count up.
+// Layers from EngineHost.SetSortingLayers in drawing order; "Default" has id 0 and value 0.
 public struct SortingLayer
 {
     static List<string> Names => EngineHost.S.layers;
@@ -50,14 +50,7 @@ public class ParticleSystem : Component
     public struct MainModule
     {
         internal ParticleSystem ps;
-        public MinMaxGradient startColor { get => ps.start; set => ps.start = value.color; }
-    }
-
-    public struct MinMaxGradient
-    {
-        public Color color;
-        public MinMaxGradient(Color color) => this.color = color;
-        public static implicit operator MinMaxGradient(Color color) => new MinMaxGradient(color);
+        public Color startColor { get => ps.start; set => ps.start = value; } // Unity's is a MinMaxGradient
     }
 }
 

@@ -1,5 +1,5 @@
 // Stand-in for Unity's Resources and TextAsset (UnityEngine); not Unity's code.
-// Files come from the Resources/ folder next to the running assembly; other assets are registered by the host.
+// Text files come from Resources/ next to the running assembly; other assets are registered by the host.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -20,7 +20,7 @@ public static class Resources
 {
     internal static readonly Dictionary<string, Object> registered = new();
 
-    // A registered asset, else a text file (.txt, .json, .bytes or no extension) as a TextAsset, else null.
+    // A registered asset, else a text file as a TextAsset, else null.
     public static Object Load(string path)
     {
         if (registered.TryGetValue(path, out var asset) && asset) return asset;
@@ -29,10 +29,5 @@ public static class Resources
     }
     public static T Load<T>(string path) where T : Object => Load(path) as T;
 
-    public static AsyncOperation UnloadUnusedAssets()
-    {
-        var op = new AsyncOperation();
-        op.Complete();
-        return op;
-    }
+    public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.Complete(); return op; }
 }

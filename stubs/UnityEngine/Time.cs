@@ -4,7 +4,7 @@ namespace UnityEngine;
 public static class Time
 {
     static float frameTime, frameDelta;
-    // True inside FixedUpdate and the physics step: time and deltaTime then give the fixed clock.
+    // In FixedUpdate and the physics step: the fixed clock.
     internal static bool inFixedStep;
 
     public static float time => inFixedStep ? fixedTime : frameTime;
@@ -12,7 +12,7 @@ public static class Time
     public static float fixedDeltaTime { get; set; } = 0.02f;
     public static float fixedTime { get; private set; }
     public static float smoothDeltaTime { get; private set; }
-    // Simulated: advances by every host frame's dt, whatever timeScale is.
+    // Simulated: host frames' dt, ignoring timeScale.
     public static float realtimeSinceStartup { get; private set; }
     public static float timeScale { get; set; } = 1f;
     public static int frameCount { get; private set; }
@@ -20,10 +20,7 @@ public static class Time
     internal static void Reset()
     {
         frameTime = frameDelta = fixedTime = realtimeSinceStartup = smoothDeltaTime = 0f;
-        fixedDeltaTime = 0.02f;
-        timeScale = 1f;
-        frameCount = 0;
-        inFixedStep = false;
+        (fixedDeltaTime, timeScale, frameCount, inFixedStep) = (0.02f, 1f, 0, false);
     }
 
     internal static void Advance(float dt)
@@ -34,7 +31,6 @@ public static class Time
         smoothDeltaTime = frameCount++ == 0 ? frameDelta : smoothDeltaTime + (frameDelta - smoothDeltaTime) * 0.2f;
     }
 
-    // Enters the next fixed step if one is due by the frame's time.
     internal static bool NextFixedStep()
     {
         inFixedStep = fixedDeltaTime > 0f && fixedTime + fixedDeltaTime <= frameTime + 1e-5f;

@@ -32,7 +32,6 @@ public class Transform : Component, IEnumerable
 
     public Transform parent { get => parentTransform; set => SetParent(value); }
     public Transform root => parentTransform?.root ?? this;
-    public int childCount => children.Count;
     public Transform GetChild(int index) => children[index];
     public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
@@ -48,13 +47,13 @@ public class Transform : Component, IEnumerable
         {
             position = pos;
             rotation = rot;
-            var ps = p?.lossyScale ?? Vector3.one;
-            scale = new Vector3(Div(lossy.x, ps.x), Div(lossy.y, ps.y), Div(lossy.z, ps.z));
+            scale = Div(lossy, p?.lossyScale ?? Vector3.one);
         }
         go?.Refresh();
     }
 
     static float Div(float a, float b) => b == 0f ? 0f : a / b;
+    static Vector3 Div(Vector3 a, Vector3 b) => new(Div(a.x, b.x), Div(a.y, b.y), Div(a.z, b.z));
 
     public Vector3 localPosition { get => localPos; set => localPos = value; }
     public Quaternion localRotation { get => localRot; set => localRot = value.normalized; }
@@ -73,8 +72,6 @@ public class Transform : Component, IEnumerable
     public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
     public Vector3 lossyScale => parentTransform is null ? scale : Vector3.Scale(parentTransform.lossyScale, scale);
     public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-    public Vector3 up => rotation * Vector3.up;
-    public Vector3 right => rotation * Vector3.right;
 
     public void LookAt(Transform target) => LookAt(target.position);
     public void LookAt(Vector3 worldPosition, Vector3? worldUp = null)
@@ -89,11 +86,5 @@ public class Transform : Component, IEnumerable
         var v = localPos + localRot * Vector3.Scale(scale, p);
         return parentTransform?.TransformPoint(v) ?? v;
     }
-    public Vector3 InverseTransformPoint(Vector3 p)
-    {
-        var v = Quaternion.Inverse(localRot) * ((parentTransform?.InverseTransformPoint(p) ?? p) - localPos);
-        return new Vector3(Div(v.x, scale.x), Div(v.y, scale.y), Div(v.z, scale.z));
-    }
-    public Vector3 TransformDirection(Vector3 d) => rotation * d;
-    public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
+    public Vector3 InverseTransformPoint(Vector3 p) => Div(Quaternion.Inverse(localRot) * ((parentTransform?.InverseTransformPoint(p) ?? p) - localPos), scale);
 }

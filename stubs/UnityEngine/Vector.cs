@@ -2,7 +2,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
-#pragma warning disable CS0660, CS0661 // Equals and GetHashCode: a struct's own
+#pragma warning disable CS0660, CS0661
 
 namespace UnityEngine;
 
@@ -57,7 +57,6 @@ public struct Vector2
     public float sqrMagnitude => x * x + y * y;
     public float magnitude => MathF.Sqrt(sqrMagnitude);
     public Vector2 normalized => ((Vector3)this).normalized;
-    public static float Dot(Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;
 
     public static Vector2 operator +(Vector2 a, Vector2 b) => new(a.x + b.x, a.y + b.y);
     public static Vector2 operator -(Vector2 a, Vector2 b) => new(a.x - b.x, a.y - b.y);
@@ -67,7 +66,6 @@ public struct Vector2
     public static Vector2 operator /(Vector2 a, float d) => new(a.x / d, a.y / d);
     public static bool operator ==(Vector2 a, Vector2 b) => (a - b).sqrMagnitude < 1e-10f;
     public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
-    // Both here, as in Unity.
     public static implicit operator Vector2(Vector3 v) => new(v.x, v.y);
     public static implicit operator Vector3(Vector2 v) => new(v.x, v.y, 0f);
     public override string ToString() => Vector3.F(x, y);

@@ -30,11 +30,9 @@ public class WWW : IDisposable
     {
         try
         {
-            using (var r = await http.GetAsync(uri, cancel.Token))
-            {
-                var body = await r.Content.ReadAsByteArrayAsync();
-                return r.IsSuccessStatusCode ? (body, null) : (body, (int)r.StatusCode + " " + r.ReasonPhrase);
-            }
+            using var r = await http.GetAsync(uri, cancel.Token);
+            var body = await r.Content.ReadAsByteArrayAsync();
+            return (body, r.IsSuccessStatusCode ? null : (int)r.StatusCode + " " + r.ReasonPhrase);
         }
         catch (OperationCanceledException) { return (null, "Aborted"); }
         catch (Exception) { return (null, "Cannot connect to destination host"); }

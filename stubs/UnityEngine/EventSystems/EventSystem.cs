@@ -1,4 +1,4 @@
-// Stand-in for Unity's EventSystem, pointer event data and drag/click handler interfaces (UnityEngine.EventSystems); not Unity's code.
+// Stand-in for Unity's EventSystem, PointerEventData and drag/click handlers (UnityEngine.EventSystems); not Unity's code.
 using System.Linq;
 using UnityEngine.UI;
 
@@ -12,32 +12,25 @@ public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerE
 
 public class UIBehaviour : MonoBehaviour { }
 
-public class BaseEventData
-{
-    public BaseEventData(EventSystem eventSystem) { }
-}
+public class BaseEventData { public BaseEventData(EventSystem eventSystem) { } }
 
 public class PointerEventData : BaseEventData
 {
     public enum InputButton { Left = 0, Right = 1, Middle = 2 }
     public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
     public int pointerId = -1;
-    public Vector2 position;
-    public Vector2 delta;
-    public Vector2 pressPosition;
+    public Vector2 position, delta, pressPosition;
     public InputButton button;
 }
 
 public class EventSystem : UIBehaviour
 {
     static EventSystem cur;
-    PointerEventData press;
-    GameObject target;
-    bool dragging;
+    PointerEventData press; GameObject target; bool dragging;
     public int pixelDragThreshold = 10;
     public static EventSystem current { get => cur != null ? cur : cur = FindObjectOfType<EventSystem>(); set => cur = value; }
 
-    // The topmost (last created) enabled raycast target whose world corners (screen pixels) hold the point.
+    // The topmost (last created) raycast target whose world corners (screen pixels) hold the point.
     static Graphic Hit(Vector2 p)
     {
         var c = new Vector3[4];
@@ -58,8 +51,8 @@ public class EventSystem : UIBehaviour
         return pointerId < 0 ? Hit(Input.mousePosition) != null : i >= 0 && Hit(Input.touchList[i].position) != null;
     }
 
-    // The mouse's left button as pointer -1: a drag past pixelDragThreshold (begin, drag, end) or else a click, sent to
-    // the first handler on the pressed target or its parents.
+    // Left mouse button as pointer -1: a drag past pixelDragThreshold (begin, drag, end), else a click, to the pressed
+    // target's first handler up its parents.
     void Update()
     {
         Vector2 p = Input.mousePosition;

@@ -1,4 +1,4 @@
-// Stand-in for Unity's SceneManager (UnityEngine.SceneManagement) over scenes the host registers by name; not Unity's code.
+// Stand-in for Unity's SceneManager over scenes the host registers by name; not Unity's code.
 using System;
 using System.Collections.Generic;
 
@@ -36,7 +36,7 @@ public static class SceneManager
     }
 
     // Start of a frame: Single clears every object not kept by DontDestroyOnLoad, then the builder runs.
-    // A load with allowSceneActivation off waits at progress 0.9.
+    // With allowSceneActivation off it waits at progress 0.9.
     internal static void CompletePending()
     {
         foreach (var (name, mode, op) in pending.ToArray())

@@ -17,7 +17,6 @@ public class MaskableGraphic : Graphic { }
 public class Text : MaskableGraphic
 {
     public string text = "";
-    public int fontSize = 14;
 }
 
 public class Image : MaskableGraphic
@@ -37,10 +36,7 @@ public class Button : Selectable, IPointerClickHandler
     ButtonClickedEvent click; int owner;
     public ButtonClickedEvent onClick { get => Owned.Get(ref click, ref owner, GetInstanceID(), _ => new ButtonClickedEvent()); set { click = value; owner = GetInstanceID(); } }
 
-    public void OnPointerClick(PointerEventData eventData)
-    {
-        if (eventData.button == PointerEventData.InputButton.Left && IsInteractable()) onClick.Invoke();
-    }
+    public void OnPointerClick(PointerEventData eventData) { if (eventData.button == 0 && IsInteractable()) onClick.Invoke(); }
 }
 
 public class Canvas : Behaviour { }

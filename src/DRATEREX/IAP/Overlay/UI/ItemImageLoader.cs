@@ -102,6 +102,7 @@ namespace DRATEREX.IAP.Overlay.UI
                             .Catch(x =>
                             {
                                 IAP.Logger.Log("Loading sprite from disk failed with following error : " + x.Message + "\n" + x.StackTrace);
+                                _loadingFromDiskImages.Remove(client.ImageURL);
                                 // A failed disk read is retried through the web, after
                                 // TimeBeforeReload seconds.
                                 _scheduler.WaitSeconds(TimeBeforeReload, () => RetryLoadImageFor(client, Source.Web));
@@ -141,7 +142,7 @@ namespace DRATEREX.IAP.Overlay.UI
             }
             else
             {
-                client.InformLoadEnded();
+                if (_clients.Remove(client)) client.InformLoadEnded();
             }
         }
 

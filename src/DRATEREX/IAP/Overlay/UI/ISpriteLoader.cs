@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using DRATEREX.IAP.Overlay.Data;
+using DRATEREX.IAP.Promises;
+
+namespace DRATEREX.IAP.Overlay.UI
+{
+    public interface ISpriteLoader
+    {
+        bool IsCached(string imageURL);
+        /// <summary>
+        /// The ImageData carries the URL it was asked for.
+        /// </summary>
+        IPromise<ImageData> LoadSpriteFromDisk(string imageURL);
+        /// <summary>
+        /// Downloads the image into the disk cache.
+        /// </summary>
+        IPromise LoadSpriteFromWeb(string imageURL);
+        void Unload(object imageContent);
+    }
+
+    public interface IImageLoaderFlow
+    {
+        void LoadFromDiskAndWebImagesFor(IEnumerable<IUIItem> items);
+        void UnloadImages();
+        void LoadInBackgroundWebImagesFor(IEnumerable<IUIItem> items);
+    }
+
+    public interface IUIItemInstantiator
+    {
+        IUIItem Instantiate();
+    }
+}

@@ -1,0 +1,6 @@
+public enum DeviceQualities
+{
+    Low,
+    Middle,
+    High
+}

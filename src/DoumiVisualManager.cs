@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class DoumiVisualManager : MonoBehaviour
+{
+    public DoumiModel DoumiModel => GetComponentInChildren<DoumiModel>(true);
+}

@@ -1,0 +1,8 @@
+public enum FruitType
+{
+	Apple,
+	Banana,
+	Orange,
+	Strawberry,
+	Bomb
+}

@@ -1,0 +1,7 @@
+[System.Serializable]
+public class InventoryItemData
+{
+    public int ItemID;
+
+    public int Amount;
+}

@@ -1,0 +1,7 @@
+public class UiStoreModel : UiWindow
+{
+    public void CloseStorePanel()
+    {
+        Close();
+    }
+}

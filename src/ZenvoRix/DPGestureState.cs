@@ -1,0 +1,10 @@
+namespace ZenvoRix
+{
+    public enum DPGestureState
+    {
+        Idle,
+        Recognized,
+        RecognizedAndStillRecognizing,
+        FailedOrEnded
+    }
+}

@@ -1,0 +1,57 @@
+// Stand-in for Zenject's ProjectContext and SceneContext (Zenject); not Zenject's code.
+using UnityEngine;
+
+namespace Zenject
+{
+    /// <summary>
+    /// On Awake: runs the installers on its own object, then injects every loaded MonoBehaviour.
+    /// On Start: calls Initialize on each bound IInitializable.
+    /// </summary>
+    public abstract class Context : MonoBehaviour
+    {
+        public DiContainer Container { get; private set; }
+
+        protected void Install(DiContainer parent)
+        {
+            Container = new DiContainer(parent, transform);
+            foreach (var installer in GetComponents<MonoInstaller>())
+            {
+                installer.Container = Container;
+                installer.InstallBindings();
+            }
+            foreach (var behaviour in FindObjectsOfType<MonoBehaviour>())
+            {
+                Container.Inject(behaviour);
+            }
+        }
+
+        protected void Start()
+        {
+            foreach (var initializable in Container.ResolveAll<IInitializable>())
+            {
+                initializable.Initialize();
+            }
+        }
+    }
+
+    /// <summary>The game-wide context: it survives scene loads, and scene contexts resolve through it.</summary>
+    public class ProjectContext : Context
+    {
+        public static ProjectContext Instance { get; private set; }
+
+        private void Awake()
+        {
+            Instance = this;
+            DontDestroyOnLoad(gameObject);
+            Install(null);
+        }
+    }
+
+    public class SceneContext : Context
+    {
+        private void Awake()
+        {
+            Install(ProjectContext.Instance ? ProjectContext.Instance.Container : null);
+        }
+    }
+}
