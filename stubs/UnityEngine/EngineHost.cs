@@ -39,6 +39,7 @@ public static partial class EngineHost
         Coroutine.running.Clear();
         Time.Reset();
         Resources.registered.Clear();
+        Resources.requests.Clear();
         (IsEditor, ProductName, SystemLanguage) = (false, "Game", SystemLanguage.English);
         resets++;
         if (prefsPath == null && File.Exists(PlayerPrefsPath)) File.Delete(PlayerPrefsPath);
@@ -52,6 +53,7 @@ public static partial class EngineHost
     {
         Time.Advance(dt);
         EngineHooks.FrameBegin();
+        Resources.CompleteRequests();
         Starts();
         while (Time.NextFixedStep())
         {

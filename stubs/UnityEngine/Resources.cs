@@ -16,9 +16,15 @@ public class TextAsset : Object
     public override string ToString() => text;
 }
 
+public class ResourceRequest : AsyncOperation
+{
+    public Object asset { get; internal set; }
+}
+
 public static class Resources
 {
     internal static readonly Dictionary<string, Object> registered = new();
+    internal static readonly List<ResourceRequest> requests = new();
 
     // A registered asset, else a text file as a TextAsset, else null.
     public static Object Load(string path)
@@ -28,6 +34,9 @@ public static class Resources
         return file == null ? null : new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
     }
     public static T Load<T>(string path) where T : Object => Load(path) as T;
+    // Read at once; the request is done at the start of the next frame.
+    public static ResourceRequest LoadAsync(string path) { var r = new ResourceRequest { asset = Load(path) }; requests.Add(r); return r; }
+    internal static void CompleteRequests() { foreach (var r in requests.ToArray()) r.Complete(); requests.Clear(); }
 
     public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.Complete(); return op; }
 }

@@ -170,6 +170,8 @@ namespace Tests.DRATEREX.Base
             EngineHost.SystemLanguage = SystemLanguage.German;
             var loaded = false;
             DPBaseLanguageManager.Instance.LoadModuleLanguage("DPIAP", () => loaded = true);
+            Assert.False(loaded);
+            EngineHost.Step();
 
             Assert.True(loaded);
             Assert.Equal("Wiederherstellen", DPBaseLanguageManager.Instance.GetModuleLocalizedText("DPIAP", "Restore", false));

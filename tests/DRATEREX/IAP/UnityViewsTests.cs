@@ -35,6 +35,10 @@ namespace Tests.DRATEREX.IAP
             var text = AddText(new GameObject("Item"), "Restore");
             var label = text.gameObject.AddComponent<UnityLabel>();
             label.Initialize();
+            var translator = new UnityTranslator();
+            Assert.Same(translator.GetLocalizedText("Restore"), translator.GetLocalizedText("Restore"));
+            Assert.Equal("Restore", text.text);
+            EngineHost.Step();
             Assert.Equal("Restaurer", text.text);
 
             label.LabelData = new LabelData { Text = "Hat", TextColor = new Color(255, 0, 0, 255) };
@@ -54,12 +58,14 @@ namespace Tests.DRATEREX.IAP
             var restoreButton = restore.AddComponent<Button>();
             var close = new GameObject("Close");
             var closeButton = close.AddComponent<Button>();
+            EngineHost.Step();
             Assert.Equal("Keine Internetverbindung", indicatorText.text);
             Assert.Equal("Restore", restoreText.text);
 
             var clicks = "";
             restore.AddComponent<RestoreButton>().Click = () => clicks += "restore ";
             close.AddComponent<CloseButton>().Click = () => clicks += "close ";
+            EngineHost.Step();
             Assert.Equal("Wiederherstellen", restoreText.text);
             restoreButton.onClick.Invoke();
             closeButton.onClick.Invoke();

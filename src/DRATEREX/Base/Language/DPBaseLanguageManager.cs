@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -16,14 +17,24 @@ namespace DRATEREX.Base.Language
 
         public static DPBaseLanguageManager Instance => instance ?? (instance = new DPBaseLanguageManager());
 
+        /// <summary>
+        /// Loads the module's texts over the next frame, then calls onLoaded.
+        /// </summary>
         public void LoadModuleLanguage(string moduleKey, Action onLoaded)
         {
+            new DPBaseTask(LoadTexts(moduleKey, onLoaded), true);
+        }
+
+        private IEnumerator LoadTexts(string moduleKey, Action onLoaded)
+        {
+            var request = Resources.LoadAsync("Language/" + moduleKey);
+            yield return request;
+
             var texts = new Dictionary<string, string>();
-            var resource = Resources.Load("Language/" + moduleKey);
-            if (resource != null)
+            if (request.asset != null)
             {
                 var language = Application.systemLanguage.ToString();
-                foreach (var entry in JsonUtility.FromJson<LanguageData>(resource.ToString()).texts)
+                foreach (var entry in JsonUtility.FromJson<LanguageData>(request.asset.ToString()).texts)
                 {
                     if (entry.language == language) texts[entry.english] = entry.text;
                 }
