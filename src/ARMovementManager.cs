@@ -85,7 +85,6 @@ public class ARMovementManager : MonoBehaviour {
     }
 
     public void LookAt(Vector3 lookAt, TweenCallback onComplete) {
-        isJumping = false;
         transform.DOKill();
         lookAt.y = transform.position.y;
         transform.DOLookAt(lookAt, 0.5f).OnComplete(onComplete);

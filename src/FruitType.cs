@@ -2,7 +2,5 @@ public enum FruitType
 {
 	Apple,
 	Banana,
-	Orange,
-	Strawberry,
 	Bomb
 }

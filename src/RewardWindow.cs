@@ -3,12 +3,10 @@ using System;
 public class RewardWindow : UiWindow
 {
     public PlayerReward Reward { get; private set; }
-    public GiftBoxType GiftBoxType { get; private set; }
 
     public void DisplayReward(PlayerReward reward, Action onClosed, GiftBoxType type)
     {
         Reward = reward;
-        GiftBoxType = type;
         Open(onClosed);
     }
 }

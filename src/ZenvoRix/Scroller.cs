@@ -20,8 +20,6 @@ namespace ZenvoRix
         private Vector2 lastPosition;
         private bool touched;
 
-        /// <param name="viewBounds">The visible area, measured once.</param>
-        /// <param name="contentBounds">The content at its start position, measured once.</param>
         /// <param name="maxSpeed">The top speed the content keeps after release, in units per second.</param>
         /// <param name="deceleration">How fast the content slows after release, in units per second squared.</param>
         public Scroller(Bounds viewBounds, Bounds contentBounds, float maxSpeed, float deceleration)

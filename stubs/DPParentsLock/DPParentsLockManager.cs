@@ -5,17 +5,14 @@ namespace DPParentsLock
 {
     public static class DPParentsLockManager
     {
-        public static bool IsOpen { get; private set; }
-
         public static void Show(UnityAction<bool> onVerified, bool option)
         {
-            IsOpen = true;
             onVerified.Invoke(false);
         }
 
+        // Show answers at once, so no gate is ever left open.
         public static void ForceClose()
         {
-            IsOpen = false;
         }
     }
 }

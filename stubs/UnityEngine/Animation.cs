@@ -1,4 +1,4 @@
-// Stand-in for Unity's legacy Animation (clips by time, with events), AnimationCurve, Animator (records); not Unity's code.
+// Stand-in for Unity's legacy Animation (clips by time, with events), AnimationCurve, Animator (records the state); not Unity's code.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -6,23 +6,17 @@ using System.Linq;
 
 namespace UnityEngine;
 
-public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
-
 public class AnimationEvent
 {
     public float time;
     public string functionName;
-    public string stringParameter = "";
-    public float floatParameter;
-    public int intParameter;
 }
 
-// No curves: the host sets length (at least the last event's time).
+// No curves: it lasts until its last event.
 public class AnimationClip : Object
 {
-    float len;
     public AnimationEvent[] events = new AnimationEvent[0];
-    public float length { get => events.Select(e => e.time).Append(len).Max(); set => len = value; }
+    public float length => events.Select(e => e.time).Append(0f).Max();
     public void AddEvent(AnimationEvent evt) => events = events.Append(evt).ToArray();
 }
 
@@ -34,9 +28,7 @@ public class AnimationState
     public float time;
     public float speed = 1;
     public bool enabled;
-    public WrapMode wrapMode;
     public float length => clip.length;
-    public float normalizedTime { get => length > 0 ? time / length : 0; set => time = value * length; }
 }
 
 // Instantiate copies engine components' fields as they are: a clone (new instance id) copies on first use.
@@ -48,11 +40,8 @@ internal static class Owned
 public class Animation : Behaviour, IEnumerable
 {
     List<AnimationState> list; int owner;
-    List<AnimationState> states => Owned.Get(ref list, ref owner, GetInstanceID(), l => l?.Select(s => new AnimationState { clip = s.clip, name = s.name, wrapMode = s.wrapMode }).ToList() ?? new List<AnimationState>());
+    List<AnimationState> states => Owned.Get(ref list, ref owner, GetInstanceID(), l => l?.Select(s => new AnimationState { clip = s.clip, name = s.name }).ToList() ?? new List<AnimationState>());
     public AnimationClip clip; // the default clip, listed under its name
-    public WrapMode wrapMode;
-    public bool isPlaying => states.Any(s => s.enabled);
-    public bool IsPlaying(string name) => this[name]?.enabled == true;
     public IEnumerator GetEnumerator() { _ = this[clip?.name]; return states.ToList().GetEnumerator(); }
 
     public AnimationState this[string name]
@@ -82,8 +71,6 @@ public class Animation : Behaviour, IEnumerable
         return true;
     }
 
-    public void Stop() { foreach (var s in states) Stop(s); }
-    public void Stop(string name) { if (this[name] != null) Stop(this[name]); }
     static void Stop(AnimationState s) { s.enabled = false; s.time = 0; s.fired = -1; }
 
     // Applies the current pose: there are no curves, and no event fires.
@@ -96,9 +83,7 @@ public class Animation : Behaviour, IEnumerable
             {
                 float len = s.length;
                 s.time += dt * s.speed;
-                if (!a.Fire(s, Math.Min(s.time, len)) || s.time < len) continue;
-                if ((s.wrapMode != WrapMode.Default ? s.wrapMode : a.wrapMode) != WrapMode.Loop) Stop(s);
-                else { s.time = len > 0 ? s.time % len : 0; s.fired = -1; a.Fire(s, s.time); }
+                if (a.Fire(s, Math.Min(s.time, len)) && s.time >= len) Stop(s);
             }
     }
 
@@ -108,9 +93,7 @@ public class Animation : Behaviour, IEnumerable
         foreach (var e in s.clip.events.Where(e => e.time > s.fired && e.time <= upTo).OrderBy(e => e.time))
         {
             s.fired = e.time;
-            var m = GetComponents<MonoBehaviour>().Select(b => Messages.Find(b.GetType(), e.functionName, 1)).FirstOrDefault(x => x != null);
-            var t = m?.GetParameters().FirstOrDefault()?.ParameterType;
-            gameObject.SendMessage(e.functionName, t == typeof(string) ? e.stringParameter : t == typeof(float) ? e.floatParameter : t == typeof(int) ? e.intParameter : t == typeof(AnimationEvent) ? e : null);
+            gameObject.SendMessage(e.functionName);
             if (this == null || !s.enabled || s.fired != e.time) return false;
         }
         s.fired = Math.Max(s.fired, upTo);
@@ -131,7 +114,6 @@ public class AnimationCurve
     Keyframe[] k = new Keyframe[0];
     public AnimationCurve(params Keyframe[] keys) => this.keys = keys;
     public Keyframe[] keys { get => k.ToArray(); set => k = (value ?? k).OrderBy(x => x.time).ToArray(); }
-    public int length => k.Length;
 
     // Clamped outside the keys; cubic Hermite between them (an infinite tangent holds the value).
     public float Evaluate(float time)
@@ -145,14 +127,6 @@ public class AnimationCurve
         if (float.IsInfinity(a.outTangent) || float.IsInfinity(b.inTangent)) return a.value;
         return (2 * t3 - 3 * t2 + 1) * a.value + (t3 - 2 * t2 + t) * dt * a.outTangent + (3 * t2 - 2 * t3) * b.value + (t3 - t2) * dt * b.inTangent;
     }
-
-    public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-    {
-        float s = (valueEnd - valueStart) / (timeEnd - timeStart);
-        return new AnimationCurve(new Keyframe(timeStart, valueStart, 0, s), new Keyframe(timeEnd, valueEnd, s, 0));
-    }
-    public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd) =>
-        new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
 }
 
 public class RuntimeAnimatorController : Object { }
@@ -163,21 +137,11 @@ public struct AnimatorStateInfo
     public bool IsName(string name) => state == name;
 }
 
-// Records parameters and the state played; no state machine.
+// Records the state played; no state machine.
 public class Animator : Behaviour
 {
-    Dictionary<string, object> d; int owner;
-    Dictionary<string, object> p => Owned.Get(ref d, ref owner, GetInstanceID(), _ => new Dictionary<string, object>());
     string state;
     public RuntimeAnimatorController runtimeAnimatorController;
-    public float speed = 1;
-    public void SetTrigger(string name) => p[name] = true;
-    public void SetBool(string name, bool value) => p[name] = value;
-    public void SetFloat(string name, float value) => p[name] = value;
-    public void SetInteger(string name, int value) => p[name] = value;
-    public bool GetBool(string name) => p.TryGetValue(name, out var v) && v is true;
-    public float GetFloat(string name) => p.TryGetValue(name, out var v) && v is float f ? f : 0;
-    public int GetInteger(string name) => p.TryGetValue(name, out var v) && v is int i ? i : 0;
     public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) => state = stateName;
     public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { state = state };
 }

@@ -5,17 +5,15 @@ namespace UnityEngine;
 
 public static class Screen
 {
-    // EngineHost.SetScreen; default 1920x1080 at 160 dpi.
+    // 1920x1080.
     public static int width => EngineHost.S.width;
     public static int height => EngineHost.S.height;
-    public static float dpi => EngineHost.S.dpi;
 }
 
 public class Camera : Behaviour
 {
     public float fieldOfView = 60f; // vertical, degrees
     public float nearClipPlane = 0.3f;
-    public float farClipPlane = 1000f;
     public bool orthographic;
     public float orthographicSize = 5f;
     public float aspect => (float)Screen.width / Screen.height;

@@ -20,7 +20,6 @@ public class Component : Object
     public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
     public T GetComponentInParent<T>(bool includeInactive = false) => go.GetComponentInParent<T>(includeInactive);
     public void SendMessage(string methodName, object value = null) => go.SendMessage(methodName, value);
-    internal bool CallMessage(string name, params object[] args) => Messages.Call(this, name, args);
 
     internal override void DestroyNow()
     {

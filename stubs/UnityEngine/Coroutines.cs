@@ -9,27 +9,10 @@ namespace UnityEngine;
 public class YieldInstruction { }
 public sealed class WaitForSeconds(float seconds) : YieldInstruction { internal readonly float seconds = seconds; }
 
-public abstract class CustomYieldInstruction : IEnumerator
-{
-    public abstract bool keepWaiting { get; }
-    public object Current => null;
-    public bool MoveNext() => keepWaiting;
-    public virtual void Reset() { }
-}
-public sealed class WaitUntil(Func<bool> predicate) : CustomYieldInstruction { public override bool keepWaiting => !predicate(); }
-
 public class AsyncOperation : YieldInstruction
 {
     public bool isDone { get; private set; }
-    public float progress { get; internal set; }
-    public bool allowSceneActivation { get; set; } = true;
-    public event Action<AsyncOperation> completed;
-    internal void Complete()
-    {
-        if (isDone) return;
-        (progress, isDone) = (1f, true);
-        completed?.Invoke(this);
-    }
+    internal void Complete() => isDone = true;
 }
 
 // A stack of iterators (a yielded IEnumerator runs inside at once).

@@ -13,9 +13,7 @@ public static class SystemInfo
 
 public static class QualitySettings
 {
-    public static string[] names => EngineHost.S.qualityNames;
     public static int GetQualityLevel() => EngineHost.S.quality;
-    public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) => EngineHost.S.quality = Mathf.Clamp(index, 0, names.Length - 1);
 }
 
 // Knows android.os.Build$VERSION.SDK_INT only (EngineHost.AndroidSdkInt); anything else is IntPtr.Zero / 0.

@@ -1,4 +1,4 @@
-// Host side of the engine stand-in (NOT Unity's API), extended part: input, screen, scenes, sorting layers, device settings.
+// Host side of the engine stand-in (NOT Unity's API), extended part: input, scenes, sorting layers, device settings.
 using System;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
@@ -10,10 +10,8 @@ public static partial class EngineHost
     // Settings that Reset restores to these defaults.
     internal class Settings
     {
-        internal int width = 1920, height = 1080, quality, sdkInt = 28, shaderLevel = 50, cores = 4, mhz = 2400;
-        internal float dpi = 160;
+        internal int width = 1920, height = 1080, quality = 0, sdkInt = 28, shaderLevel = 50, cores = 4, mhz = 2400;
         internal string model = "Stand-in PC";
-        internal string[] qualityNames = { "Very Low", "Low", "Medium", "High", "Very High", "Ultra" };
         internal List<string> layers = new List<string> { "Default" };
         internal Vector3 gravity = new Vector3(0, -9.81f, 0);
         internal Vector2 gravity2D = new Vector2(0, -9.81f);
@@ -26,7 +24,6 @@ public static partial class EngineHost
     public static void SetKey(KeyCode key, bool down) => Input.Set(1000 + (int)key, down);
     // After each frame Began/Moved touches become Stationary, Ended/Canceled ones go.
     public static void SetTouches(params Touch[] touches) => Input.touchList = new List<Touch>(touches);
-    public static void SetScreen(int width, int height, float dpi = 160) { S.width = width; S.height = height; S.dpi = dpi; }
     // The builder creates the scene's objects; loads complete at the start of the next frame.
     public static void RegisterScene(string name, Action build) => SceneManager.builders[name] = build;
     // Sorting layers in drawing order; "Default" (id 0) goes first if not listed.

@@ -1,6 +1,6 @@
 // The host's side of the engine stand-in: tests and the example play Unity through it. Not Unity's API.
-// Internals: GameObject.all, .DestroySceneObjects() (roots not DontDestroyOnLoad), .currentScene / go.scene (-1 =
-// DontDestroyOnLoad), AsyncOperation.Complete(), Component.CallMessage, Messages.Find, Report, Time.inFixedStep.
+// Internals: GameObject.all, .DestroySceneObjects() (roots not DontDestroyOnLoad), AsyncOperation.Complete(),
+// Messages.Call, Report, Time.inFixedStep.
 // Messages go to MonoBehaviours only.
 using System;
 using System.Collections.Generic;
@@ -22,7 +22,6 @@ public static partial class EngineHost
     public static SystemLanguage SystemLanguage { get; set; } = SystemLanguage.English;
     // Setting it (re)loads PlayerPrefs from that file; null is a default temp file.
     public static string PlayerPrefsPath { get => prefsPath ?? Path.Combine(TempRoot, "playerprefs.json"); set { prefsPath = value; PlayerPrefs.Load(); } }
-    public static void ReloadPlayerPrefs() => PlayerPrefs.Load();
     public static void RegisterResource(string path, Object asset) => Resources.registered[path] = asset;
 
     internal static void Report(Exception e) { Exceptions.Add(e); Debug.LogException(e); }
@@ -34,7 +33,6 @@ public static partial class EngineHost
         for (int pass = 0; pass < 5 && GameObject.all.Count > 0; pass++)
             foreach (var g in GameObject.all.ToArray()) if (g.transform.parent is null) g.DestroyNow();
         GameObject.all.Clear();
-        GameObject.currentScene = 0;
         Object.pending.Clear();
         Coroutine.running.Clear();
         Time.Reset();
@@ -48,7 +46,7 @@ public static partial class EngineHost
         Exceptions.Clear();
     }
 
-    // One frame, in the order of RULES.md's engine contract (Start also runs before the fixed steps).
+    // One frame, in Unity's order (Start also runs before the fixed steps).
     public static void Step(float dt = 1f / 60f)
     {
         Time.Advance(dt);
@@ -83,7 +81,7 @@ public static partial class EngineHost
     static void Send(string message) { foreach (var mb in Scripts()) if (mb.started && Runs(mb)) Messages.Call(mb, message); }
 }
 
-// The per-frame parts that ENGINE-EXT implements (EngineHooks.Ext.cs).
+// The per-frame parts, implemented in EngineHooks.Ext.cs.
 internal static partial class EngineHooks
 {
     static partial void OnReset();                           // in EngineHost.Reset

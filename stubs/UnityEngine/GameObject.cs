@@ -8,24 +8,20 @@ namespace UnityEngine;
 public sealed class GameObject : Object
 {
     internal static readonly List<GameObject> all = new();
-    internal static int currentScene;
-    internal int scene = currentScene;
     internal readonly List<Component> components = new();
     internal bool active = true;
     Transform t;
 
-    public GameObject(string name = "New Game Object", params Type[] components)
+    public GameObject(string name = "New Game Object")
     {
         this.name = name;
-        this.components.Add(t = new Transform { go = this });
+        components.Add(t = new Transform { go = this });
         all.Add(this);
-        foreach (var c in components) AddComponent(c);
     }
 
     public Transform transform => t;
     public string tag { get; set; } = "Untagged";
     public int layer { get; set; }
-    public bool CompareTag(string tag) => this.tag == tag;
     public bool activeSelf => active;
     public bool activeInHierarchy => active && !destroyed && (t.parent is null || t.parent.gameObject.activeInHierarchy);
 

@@ -6,11 +6,11 @@ namespace UnityEngine;
 
 public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
-public enum KeyCode { None = 0, Return = 13, Escape = 27, Space = 32, LeftShift = 304, LeftControl = 306, LeftAlt = 308 }
+public enum KeyCode { LeftAlt = 308 }
 
 public struct Touch
 {
-    public int fingerId, tapCount;
+    public int fingerId;
     public Vector2 position, deltaPosition;
     public float deltaTime;
     public TouchPhase phase;

@@ -18,7 +18,6 @@ public static class Mathf
     public static float Tan(float f) => MathF.Tan(f);
     public static float Atan2(float y, float x) => MathF.Atan2(y, x);
     public static int RoundToInt(float f) => (int)MathF.Round(f);
-    public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
     public static bool Approximately(float a, float b) => Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), Epsilon * 8);
     public static float Repeat(float t, float length) => Clamp(t - MathF.Floor(t / length) * length, 0f, length);
     // In (-180, 180].
@@ -28,7 +27,6 @@ public static class Mathf
 public static class Random
 {
     static System.Random rng = new();
-    public static void InitState(int seed) => rng = new System.Random(seed);
     public static float value => rng.Next(0, (1 << 24) + 1) / (float)(1 << 24);
     public static float Range(float min, float max) => min + (max - min) * value;
     // In [min, max): max only when min == max.

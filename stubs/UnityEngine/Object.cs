@@ -14,7 +14,7 @@ public class Object
     int id = ++nextId;
     string objectName;
     internal bool destroyed, dontDestroyOnLoad;
-    internal static readonly List<(Object obj, float due)> pending = new();
+    internal static readonly List<Object> pending = new();
 
     public virtual string name { get => objectName ?? ""; set => objectName = value; }
     public int GetInstanceID() => id;
@@ -26,27 +26,25 @@ public class Object
     public static implicit operator bool(Object o) => !Dead(o);
 
     internal virtual void DestroyNow() => destroyed = true;
-    public static void Destroy(Object obj, float t = 0f) { if (!Dead(obj)) pending.Add((obj, Time.time + t)); }
-    public static void DestroyImmediate(Object obj) { if (!Dead(obj)) obj.DestroyNow(); }
+    public static void Destroy(Object obj) { if (!Dead(obj)) pending.Add(obj); }
     internal static void DestroyPending()
     {
-        var due = pending.Where(p => p.due <= Time.time).ToList();
-        pending.RemoveAll(due.Contains);
-        foreach (var p in due) DestroyImmediate(p.obj);
+        var due = pending.ToList();
+        pending.Clear();
+        foreach (var o in due) if (!Dead(o)) o.DestroyNow();
     }
 
     public static void DontDestroyOnLoad(Object target)
     {
         var go = (target as GameObject ?? (target as Component)?.gameObject)?.transform.root.gameObject;
-        if (go is not null) (go.dontDestroyOnLoad, go.scene) = (true, -1);
+        if (go is not null) go.dontDestroyOnLoad = true;
     }
 
     public static T[] FindObjectsOfType<T>() where T : Object =>
         GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.Prepend<Object>(g).OfType<T>()).ToArray();
     public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
 
-    public static Object Instantiate(Object original) => Instantiate<Object>(original);
-    public static T Instantiate<T>(T original, Transform parent = null, bool worldPositionStays = false) where T : Object
+    public static T Instantiate<T>(T original) where T : Object
     {
         if (Dead(original)) throw new ArgumentException("The Object you want to instantiate is null.");
         var srcGo = original as GameObject ?? ((Component)(Object)original).gameObject;
@@ -54,7 +52,6 @@ public class Object
         var root = CloneTree(srcGo, map);
         root.name += "(Clone)";
         foreach (var pair in map) CopyFields(pair.Key, pair.Value, map);
-        if (parent != null) root.transform.SetParent(parent, worldPositionStays);
         foreach (var pair in map) if (pair.Key is GameObject g) ((GameObject)pair.Value).active = g.active;
         root.Refresh();
         return (T)map[original];

@@ -12,16 +12,11 @@ public struct RaycastHit
     public Vector3 point, normal;
     public float distance;
     public Collider collider;
-    public Transform transform => collider?.transform;
-    public Rigidbody rigidbody => collider?.attachedRigidbody;
 }
 
 public class Collision
 {
     public Collider collider;
-    public Vector3 relativeVelocity;
-    public GameObject gameObject => collider.gameObject;
-    public Transform transform => collider.transform;
 }
 
 public abstract class Collider : Component
@@ -105,13 +100,12 @@ public class SphereCollider : Collider
 public class Rigidbody : Component
 {
     public Vector3 velocity, angularVelocity;
-    public bool useGravity = true, isKinematic;
+    public bool useGravity = true;
     public float mass = 1, drag, angularDrag = 0.05f, maxAngularVelocity = 7;
     public RigidbodyInterpolation interpolation;
     Vector3 force, torque;
 
     public Vector3 position { get => transform.position; set => transform.position = value; }
-    public void MovePosition(Vector3 p) => position = p;
     // Force/Acceleration act in the next step, Impulse/VelocityChange at once; unit inertia.
     public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force) => Add(ref velocity, ref force, f, mode);
     public void AddTorque(Vector3 t, ForceMode mode = ForceMode.Force) => Add(ref angularVelocity, ref torque, t, mode);
@@ -123,30 +117,19 @@ public class Rigidbody : Component
 
     internal void Integrate(float dt)
     {
-        if (!isKinematic)
-        {
-            velocity = (velocity + (force + (useGravity ? Physics.gravity : Vector3.zero)) * dt) * Mathf.Clamp01(1 - drag * dt);
-            angularVelocity = Vector3.ClampMagnitude((angularVelocity + torque * dt) * Mathf.Clamp01(1 - angularDrag * dt), maxAngularVelocity);
-            transform.position += velocity * dt;
-            float w = angularVelocity.magnitude;
-            if (w > 0) transform.rotation = Quaternion.AngleAxis(w * dt * Mathf.Rad2Deg, angularVelocity / w) * transform.rotation;
-        }
+        velocity = (velocity + (force + (useGravity ? Physics.gravity : Vector3.zero)) * dt) * Mathf.Clamp01(1 - drag * dt);
+        angularVelocity = Vector3.ClampMagnitude((angularVelocity + torque * dt) * Mathf.Clamp01(1 - angularDrag * dt), maxAngularVelocity);
+        transform.position += velocity * dt;
+        float w = angularVelocity.magnitude;
+        if (w > 0) transform.rotation = Quaternion.AngleAxis(w * dt * Mathf.Rad2Deg, angularVelocity / w) * transform.rotation;
         force = torque = Vector3.zero;
     }
 }
 
 public static class Physics
 {
-    public static Vector3 gravity { get => EngineHost.S.gravity; set => EngineHost.S.gravity = value; }
+    public static Vector3 gravity => EngineHost.S.gravity;
     static Dictionary<(Collider, Collider), bool> contacts = new Dictionary<(Collider, Collider), bool>();
-
-    public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = -5)
-    {
-        hitInfo = default; bool any = false;
-        foreach (var c in Object.FindObjectsOfType<Collider>())
-            if ((layerMask & 1 << c.gameObject.layer) != 0 && c.Raycast(ray, out var h, maxDistance) && (!any || h.distance < hitInfo.distance)) { hitInfo = h; any = true; }
-        return any;
-    }
 
     static void Send(Collider c, string msg, object arg)
     {
@@ -159,13 +142,12 @@ public static class Physics
     static void Notify(Collider a, Collider b, bool trigger, string phase)
     {
         if (trigger) { Send(a, "OnTrigger" + phase, b); Send(b, "OnTrigger" + phase, a); return; }
-        Vector3 va = a.attachedRigidbody?.velocity ?? Vector3.zero, vb = b.attachedRigidbody?.velocity ?? Vector3.zero;
-        Send(a, "OnCollision" + phase, new Collision { collider = b, relativeVelocity = vb - va });
-        Send(b, "OnCollision" + phase, new Collision { collider = a, relativeVelocity = va - vb });
+        Send(a, "OnCollision" + phase, new Collision { collider = b });
+        Send(b, "OnCollision" + phase, new Collision { collider = a });
     }
 
     // A fixed step: integrate bodies, then Enter/Stay/Exit from bounds overlaps. A pair needs a Rigidbody;
-    // triggers need one side isTrigger, collisions a non-kinematic body.
+    // triggers need one side isTrigger.
     internal static void Step(float dt)
     {
         foreach (var rb in Object.FindObjectsOfType<Rigidbody>()) rb.Integrate(dt);
@@ -176,7 +158,7 @@ public static class Physics
             {
                 var ((a, ab, ra), (b, bb, rb)) = (cols[i], cols[j]);
                 bool trigger = a.isTrigger || b.isTrigger;
-                if (ra == rb || !trigger && (ra == null || ra.isKinematic) && (rb == null || rb.isKinematic) || !ab.Intersects(bb)) continue;
+                if (ra == rb || !ab.Intersects(bb)) continue;
                 now[contacts.ContainsKey((b, a)) ? (b, a) : (a, b)] = trigger;
             }
         var prev = contacts; contacts = now;

@@ -11,7 +11,6 @@ public struct RaycastHit2D
     public Collider2D collider;
     public Vector2 point, normal;
     public float distance;
-    public Transform transform => collider?.transform;
     public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
 }
 
@@ -23,7 +22,6 @@ public class Collider2D : Component
     internal bool Live => this != null && enabled && gameObject.activeInHierarchy;
     Vector2 Local(Vector2 p) => (Vector2)transform.InverseTransformPoint(new Vector3(p.x, p.y, transform.position.z)) - offset;
     bool Inside(Vector2 l) => Mathf.Abs(l.x) <= Half.x && Mathf.Abs(l.y) <= Half.y;
-    public bool OverlapPoint(Vector2 point) => Live && Inside(Local(point));
 
     public Bounds bounds
     {
@@ -57,13 +55,11 @@ public class Rigidbody2D : Component
     public Vector2 velocity;
     public float angularVelocity; // degrees per second
     public float gravityScale = 1;
-    public bool isKinematic;
     public RigidbodyInterpolation2D interpolation;
     public Vector2 position { get => transform.position; set => transform.position = new Vector3(value.x, value.y, transform.position.z); }
 
     internal void Integrate(float dt)
     {
-        if (isKinematic) return;
         velocity += Physics2D.gravity * gravityScale * dt;
         position += velocity * dt;
         transform.rotation = Quaternion.Euler(0, 0, angularVelocity * dt) * transform.rotation;
@@ -72,7 +68,7 @@ public class Rigidbody2D : Component
 
 public static class Physics2D
 {
-    public static Vector2 gravity { get => EngineHost.S.gravity2D; set => EngineHost.S.gravity2D = value; }
+    public static Vector2 gravity => EngineHost.S.gravity2D;
     internal static void Step(float dt) { foreach (var rb in Object.FindObjectsOfType<Rigidbody2D>()) rb.Integrate(dt); }
 
     // Nearest first (ties keep scene order); hits beyond the array's length are dropped.
@@ -83,12 +79,5 @@ public static class Physics2D
         int n = Math.Min(hits.Length, results.Length);
         Array.Copy(hits, results, n);
         return n;
-    }
-
-    public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = -5)
-    {
-        var r = new RaycastHit2D[1];
-        RaycastNonAlloc(origin, direction, r, distance, layerMask);
-        return r[0];
     }
 }

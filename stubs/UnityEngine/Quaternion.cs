@@ -46,15 +46,6 @@ public struct Quaternion
         return f == Vector3.zero ? identity : AngleAxis(MathF.Atan2(Vector3.Dot(f, Vector3.Cross(u1, u)), Vector3.Dot(u1, u)) * Mathf.Rad2Deg, f) * q;
     }
 
-    public static Quaternion FromToRotation(Vector3 from, Vector3 to)
-    {
-        var c = Vector3.Cross(from, to);
-        float m = MathF.Sqrt(from.sqrMagnitude * to.sqrMagnitude), w = m + Vector3.Dot(from, to);
-        if (w > 1e-6f * m) return new Quaternion(c.x, c.y, c.z, w).normalized;
-        var axis = Vector3.Cross(from, Vector3.right);
-        return AngleAxis(180f, axis.sqrMagnitude > 1e-12f ? axis : Vector3.Cross(from, Vector3.up));
-    }
-
     public static Quaternion Inverse(Quaternion q) => new(-q.x, -q.y, -q.z, q.w);
 
     // t clamped; the shorter way round.

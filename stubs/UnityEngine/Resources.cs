@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
 
 namespace UnityEngine;
 
@@ -12,7 +11,6 @@ public class TextAsset : Object
 {
     public TextAsset(string text) => this.text = text;
     public string text { get; }
-    public byte[] bytes => Encoding.UTF8.GetBytes(text);
     public override string ToString() => text;
 }
 

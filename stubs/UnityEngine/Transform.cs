@@ -1,5 +1,5 @@
 // Stand-in for Unity's Transform (UnityEngine); not Unity's code.
-// AddComponent of a Transform subtype (RectTransform; also new GameObject(name, typeof(RectTransform))) replaces the
+// AddComponent of a Transform subtype (RectTransform) replaces the
 // object's Transform, keeping pose, parent and children. Instantiate copies a subtype's own fields.
 using System.Collections;
 using System.Collections.Generic;

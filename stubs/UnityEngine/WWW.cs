@@ -2,7 +2,6 @@
 using System;
 using System.IO;
 using System.Net.Http;
-using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -13,11 +12,8 @@ public class WWW : IDisposable
     static readonly HttpClient http = new HttpClient();
     readonly CancellationTokenSource cancel = new CancellationTokenSource();
     readonly Task<(byte[], string)> task;
-    public string url { get; }
-
     public WWW(string url)
     {
-        this.url = url;
         task = Task.FromResult(((byte[])null, "Cannot resolve destination host"));
         if (!Uri.TryCreate(url, UriKind.Absolute, out var uri)) return;
         if (uri.IsFile)
@@ -41,6 +37,5 @@ public class WWW : IDisposable
     public bool isDone => task.IsCompleted;
     public string error => isDone ? task.Result.Item2 : null;
     public byte[] bytes => isDone ? task.Result.Item1 ?? new byte[0] : new byte[0];
-    public string text => Encoding.UTF8.GetString(bytes);
     public void Dispose() { cancel.Cancel(); }
 }

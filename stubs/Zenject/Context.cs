@@ -11,9 +11,9 @@ namespace Zenject
     {
         public DiContainer Container { get; private set; }
 
-        protected void Install(DiContainer parent)
+        protected virtual void Awake()
         {
-            Container = new DiContainer(parent, transform);
+            Container = new DiContainer(transform);
             foreach (var installer in GetComponents<MonoInstaller>())
             {
                 installer.Container = Container;
@@ -34,24 +34,17 @@ namespace Zenject
         }
     }
 
-    /// <summary>The game-wide context: it survives scene loads, and scene contexts resolve through it.</summary>
+    /// <summary>The game-wide context: it survives scene loads.</summary>
     public class ProjectContext : Context
     {
-        public static ProjectContext Instance { get; private set; }
-
-        private void Awake()
+        protected override void Awake()
         {
-            Instance = this;
             DontDestroyOnLoad(gameObject);
-            Install(null);
+            base.Awake();
         }
     }
 
     public class SceneContext : Context
     {
-        private void Awake()
-        {
-            Install(ProjectContext.Instance ? ProjectContext.Instance.Container : null);
-        }
     }
 }

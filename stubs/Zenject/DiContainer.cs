@@ -9,8 +9,7 @@ using Object = UnityEngine.Object;
 namespace Zenject
 {
     /// <summary>
-    /// Every binding is a single: made (or found) on first resolve, then injected. A contract not
-    /// bound here is asked of the parent container.
+    /// Every binding is a single: made (or found) on first resolve, then injected.
     /// </summary>
     public class DiContainer
     {
@@ -21,13 +20,11 @@ namespace Zenject
             public object Instance;
         }
 
-        private readonly DiContainer parent;
         private readonly Transform root;
         private readonly List<Binding> bindings = new List<Binding>();
 
-        public DiContainer(DiContainer parent = null, Transform root = null)
+        public DiContainer(Transform root)
         {
-            this.parent = parent;
             this.root = root;
         }
 
@@ -50,10 +47,6 @@ namespace Zenject
             if (binding != null)
             {
                 return Get(binding);
-            }
-            if (parent != null)
-            {
-                return parent.Resolve(contract);
             }
             throw new InvalidOperationException("Unable to resolve " + contract.Name);
         }

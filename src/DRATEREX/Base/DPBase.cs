@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using DRATEREX.Base.Data;
 using DRATEREX.Base.EventAggregator;
 using DRATEREX.Base.TestMode.Services;
@@ -13,7 +14,10 @@ namespace DRATEREX.Base
         private static DPBase instance;
         private static readonly HashSet<string> modulesOnScreen = new HashSet<string>();
 
-        static DPBase()
+        // Runs when this assembly loads, before any module can publish, so no on-screen report is missed.
+#pragma warning disable CA2255 // the SDK's own start-up hook
+        [ModuleInitializer]
+        internal static void ListenToModules()
         {
             DPBaseEventAggregator.GetEvent<OnModuleOnScreenEvent>().Subscribe(OnModuleOnScreen);
         }

@@ -1,9 +1,9 @@
 namespace DRATEREX.Base
 {
+    /// <summary>
+    /// Marks an SDK module's proxy; nothing calls a module through it.
+    /// </summary>
     public interface IDPBaseModuleProxy
     {
-        void LoadAndInitializeModule();
-        string GetModuleKey();
-        bool IsModuleOnScreen();
     }
 }

@@ -9,7 +9,6 @@ public enum LoadSceneMode { Single = 0, Additive = 1 }
 public struct Scene
 {
     public string name { get; internal set; }
-    public bool IsValid() => name != null;
 }
 
 public static class SceneManager
@@ -36,12 +35,10 @@ public static class SceneManager
     }
 
     // Start of a frame: Single clears every object not kept by DontDestroyOnLoad, then the builder runs.
-    // With allowSceneActivation off it waits at progress 0.9.
     internal static void CompletePending()
     {
         foreach (var (name, mode, op) in pending.ToArray())
         {
-            if (!op.allowSceneActivation) { op.progress = 0.9f; continue; }
             pending.RemoveAll(p => p.op == op);
             if (mode == LoadSceneMode.Single) { GameObject.DestroySceneObjects(); active = name; }
             builders[name]();

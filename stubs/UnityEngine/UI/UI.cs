@@ -9,20 +9,14 @@ public class Graphic : UIBehaviour
 {
     public Color color = Color.white;
     public bool raycastTarget = true;
-    public RectTransform rectTransform => transform as RectTransform;
 }
 
-public class MaskableGraphic : Graphic { }
-
-public class Text : MaskableGraphic
+public class Text : Graphic
 {
     public string text = "";
 }
 
-public class Image : MaskableGraphic
-{
-    public Sprite sprite;
-}
+public class Image : Graphic { }
 
 public class Selectable : UIBehaviour
 {
@@ -34,12 +28,10 @@ public class Button : Selectable, IPointerClickHandler
 {
     [Serializable] public class ButtonClickedEvent : UnityEvent { }
     ButtonClickedEvent click; int owner;
-    public ButtonClickedEvent onClick { get => Owned.Get(ref click, ref owner, GetInstanceID(), _ => new ButtonClickedEvent()); set { click = value; owner = GetInstanceID(); } }
+    public ButtonClickedEvent onClick => Owned.Get(ref click, ref owner, GetInstanceID(), _ => new ButtonClickedEvent());
 
     public void OnPointerClick(PointerEventData eventData) { if (eventData.button == 0 && IsInteractable()) onClick.Invoke(); }
 }
-
-public class Canvas : Behaviour { }
 
 public class CanvasScaler : UIBehaviour
 {

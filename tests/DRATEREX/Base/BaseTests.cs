@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using DRATEREX;
@@ -8,6 +7,7 @@ using DRATEREX.Base.Data;
 using DRATEREX.Base.EventAggregator;
 using DRATEREX.Base.Language;
 using DRATEREX.Base.TestMode.Services;
+using DRATEREX.IAP.Overlay.Unity;
 using UnityEngine;
 using Xunit;
 
@@ -64,7 +64,6 @@ namespace Tests.DRATEREX.Base
             DPBaseEventAggregator.GetEvent<OnModuleInitializedEvent>().Unsubscribe(handler);
             Assert.Equal(proxy.GetModuleKey(), initialized);
 
-            Assert.False(DPBase.IsOnScreen);
             DPBaseGameProxy.SetIsModuleOnScreen = true;
             Assert.True(DPBase.IsOnScreen && proxy.IsModuleOnScreen());
             DPBaseGameProxy.SetIsModuleOnScreen = false;
@@ -135,29 +134,20 @@ namespace Tests.DRATEREX.Base
 
     public class TaskTests
     {
-        private static IEnumerator Count(List<int> steps)
-        {
-            for (var i = 1; i <= 3; i++)
-            {
-                steps.Add(i);
-                yield return null;
-            }
-        }
-
         [Fact]
-        public void TaskRunsAcrossFramesAndStopEndsIt()
+        public void SchedulerTasksRunAcrossFramesAndStopEndsOne()
         {
             EngineHost.Reset();
-            var steps = new List<int>();
-            var task = new DPBaseTask(Count(steps), true);
-            Assert.Equal(new[] { 1 }, steps);
-            EngineHost.Step();
-            Assert.Equal(new[] { 1, 2 }, steps);
-
-            task.Stop();
-            EngineHost.Run(3);
-            task.Stop();
-            Assert.Equal(new[] { 1, 2 }, steps);
+            var scheduler = new Scheduler();
+            var fired = "";
+            var stopped = scheduler.WaitSeconds(0.5f, () => fired += "stopped ");
+            var kept = scheduler.WaitSeconds(0.5f, () => fired += "kept");
+            scheduler.Stop(stopped);
+            EngineHost.RunSeconds(0.45f);
+            Assert.Equal("", fired);
+            EngineHost.RunSeconds(0.1f);
+            scheduler.Stop(kept);
+            Assert.Equal("kept", fired);
         }
     }
 

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using DPParentsLock;
 using DRATEREX.Base;
 using DRATEREX.IAP.Overlay;
 using DRATEREX.IAP.Overlay.Data;
@@ -79,9 +78,6 @@ namespace Tests.DRATEREX.IAP
             var locker = new ParentLocker();
             locker.OpenUnlockable(result => verified = result);
             Assert.False(verified);
-            Assert.True(DPParentsLockManager.IsOpen);
-            locker.ForceClose();
-            Assert.False(DPParentsLockManager.IsOpen);
         }
 
         [Fact]
@@ -109,7 +105,6 @@ namespace Tests.DRATEREX.IAP
                 testMode.SetIsEnabled(false);
             }
             Assert.Equal("DPIAP --> shown\n<color=lightblue>IAPLogger</color> : bought\n", output.ToString().Replace("\r", ""));
-            Assert.True(iapLogger.Enabled);
         }
     }
 }

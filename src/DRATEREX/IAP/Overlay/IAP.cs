@@ -6,7 +6,7 @@ namespace DRATEREX.IAP.Overlay
     public static class IAP
     {
         /// <summary>
-        /// Starts as a disabled InternalLogger, so nothing is written until one is toggled on or replaced.
+        /// Starts as a disabled InternalLogger, so nothing is written until it is replaced.
         /// </summary>
         public static ILogger Logger { get; set; } = new InternalLogger();
     }

@@ -1,6 +1,4 @@
 // Stand-in for the Unity ARKit plug-in's data types (UnityEngine.XR.iOS); not the plug-in's code.
-using System;
-
 namespace UnityEngine.XR.iOS
 {
     public struct ARPoint
@@ -18,15 +16,12 @@ namespace UnityEngine.XR.iOS
     public enum ARTrackingStateReason
     {
         ARTrackingStateReasonNone,
-        ARTrackingStateReasonInitializing,
         ARTrackingStateReasonExcessiveMotion,
-        ARTrackingStateReasonInsufficientFeatures,
     }
 
     public enum ARPlaneAnchorAlignment : long
     {
         ARPlaneAnchorAlignmentHorizontal,
-        ARPlaneAnchorAlignmentVertical,
     }
 
     // A tracked plane: a rectangle of size extent (x by z) around center, in the anchor's own space
@@ -56,20 +51,8 @@ namespace UnityEngine.XR.iOS
         public string anchorIdentifier;
     }
 
-    public struct UnityARMatrix4x4
-    {
-        public Vector4 column0, column1, column2, column3;
-    }
-
-    public struct UnityARPlaneGeometry
-    {
-        public int vertexCount, triangleCount;
-        public IntPtr vertices, triangleIndices;
-    }
-
-    public struct UnityAREnvironmentProbeCubemapData
-    {
-        public IntPtr cubemapPtr;
-        public int textureFormat, width, height, mipmapCount;
-    }
+    // Field types of the native anchor data (src's UnityARFoundationAPI); nothing reads them.
+    public struct UnityARMatrix4x4 { }
+    public struct UnityARPlaneGeometry { }
+    public struct UnityAREnvironmentProbeCubemapData { }
 }

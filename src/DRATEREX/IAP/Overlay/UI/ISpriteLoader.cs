@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using DRATEREX.IAP.Overlay.Data;
 using DRATEREX.IAP.Promises;
 
@@ -20,9 +19,6 @@ namespace DRATEREX.IAP.Overlay.UI
 
     public interface IImageLoaderFlow
     {
-        void LoadFromDiskAndWebImagesFor(IEnumerable<IUIItem> items);
-        void UnloadImages();
-        void LoadInBackgroundWebImagesFor(IEnumerable<IUIItem> items);
     }
 
     public interface IUIItemInstantiator

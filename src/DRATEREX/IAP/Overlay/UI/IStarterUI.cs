@@ -22,7 +22,5 @@ namespace DRATEREX.IAP.Overlay.UI
 
     public interface IParentLocker
     {
-        void OpenUnlockable(System.Action<bool> onAgeVerificationResult);
-        void ForceClose();
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using DRATEREX.IAP.Overlay.Data;
 
 namespace DRATEREX.IAP.Overlay.UI
 {
@@ -12,7 +11,6 @@ namespace DRATEREX.IAP.Overlay.UI
 
     public interface IUILabel : IUIElement
     {
-        LabelData LabelData { get; set; }
     }
 
     public interface IUIButton
