@@ -11,8 +11,8 @@ namespace ZenvoRix
         public static float GetAngleInPlane(Vector3 from, Vector3 to, Vector3 planeNormal)
         {
             Vector3 normal = planeNormal.normalized;
-            Vector3 fromInPlane = from - normal * Vector3.Dot(from, normal);
-            Vector3 toInPlane = to - normal * Vector3.Dot(to, normal);
+            Vector3 fromInPlane = Vector3.ProjectOnPlane(from, normal);
+            Vector3 toInPlane = Vector3.ProjectOnPlane(to, normal);
 
             return Mathf.Atan2(Vector3.Dot(Vector3.Cross(fromInPlane, toInPlane), normal), Vector3.Dot(fromInPlane, toInPlane)) * Mathf.Rad2Deg;
         }
