@@ -2,7 +2,7 @@ using System;
 using Zenject;
 
 /// <summary>
-/// Holds the pet's current activity. An evolution is queued first and started later, when the
+/// Holds the pet's current activity, Idle until another one starts. An evolution is queued first and started later, when the
 /// level-up steps before it are done.
 /// </summary>
 public class ActivityManager
@@ -12,7 +12,7 @@ public class ActivityManager
 
     private bool evolveQueued;
 
-    public ActivityBase CurrentActivity { get; private set; }
+    public ActivityBase CurrentActivity { get; private set; } = new ActivityBase(ActivityBase.ActivityType.Idle);
 
     public event Action<ActivityBase> OnActivityUpdated;
 

@@ -80,7 +80,6 @@ namespace Tests.Game
         {
             EngineHost.Reset();
             StartGame("Bath");
-            StartActivity(ActivityBase.ActivityType.Idle);
 
             pet.PetData.Level = 3;
 
@@ -104,7 +103,6 @@ namespace Tests.Game
         {
             EngineHost.Reset();
             StartGame("Garden", 6);
-            StartActivity(ActivityBase.ActivityType.Idle);
 
             pet.PetData.Level = 8;
             PopOut.Close();
@@ -118,7 +116,6 @@ namespace Tests.Game
         {
             EngineHost.Reset();
             StartGame("Food");
-            StartActivity(ActivityBase.ActivityType.Idle);
             ui.GetComponentInChildren<UiStoreModel>(true).gameObject.SetActive(true);
             ui.GetComponentInChildren<AdvertisementWindow>(true).gameObject.SetActive(true);
             ui.GetComponentInChildren<UiMinigameHub>(true).gameObject.SetActive(true);
@@ -147,7 +144,6 @@ namespace Tests.Game
                 go.AddComponent<Loader>();
             });
             StartGame("FruitCatcher");
-            StartActivity(ActivityBase.ActivityType.Idle);
 
             pet.PetData.Level = 2;
             Assert.False(PopOut.gameObject.activeSelf);
@@ -162,13 +158,13 @@ namespace Tests.Game
         }
 
         [Fact]
-        public void WithoutActivityOrDuringABlockingOneTheLevelWaitsForTheNextActivity()
+        public void DuringABlockingActivityTheLevelWaitsForTheNextActivity()
         {
             EngineHost.Reset();
             StartGame("Sleep");
+            StartActivity(ActivityBase.ActivityType.Sleeping);
 
             pet.PetData.Level = 2;
-            StartActivity(ActivityBase.ActivityType.Sleeping);
             Assert.False(PopOut.gameObject.activeSelf);
 
             StartActivity(ActivityBase.ActivityType.Idle);
@@ -182,7 +178,6 @@ namespace Tests.Game
         {
             EngineHost.Reset();
             StartGame("AR", 4);
-            StartActivity(ActivityBase.ActivityType.Idle);
             var model = pet.VisualManager.DoumiModel;
             model.EvolutionType = modelType;
 
@@ -211,9 +206,6 @@ namespace Tests.Game
                 EngineHost.Reset();
                 StartGame("Bath");
                 Assert.Equal(2, pet.PetData.Level);
-                Assert.False(PopOut.gameObject.activeSelf);
-                StartActivity(ActivityBase.ActivityType.Idle);
-
                 Assert.Equal(2, Shown(PopOut).Level);
             }
             finally
