@@ -13,10 +13,11 @@ namespace Tests.ZenvoRix
             for (int i = 1; i <= frames; i++)
             {
                 EngineHost.MousePosition = new Vector2(960 + pixelsPerFrame * i, 540);
-                EngineHost.SetTouches(new Touch { fingerId = 3, position = EngineHost.MousePosition });
                 EngineHost.Step();
             }
         }
+
+        static Touch Finger(int id, float x, TouchPhase phase) => new Touch { fingerId = id, position = new Vector2(x, 540), phase = phase };
 
         static RectTransform Rect(string name, RectTransform parent, float width)
         {
@@ -67,14 +68,24 @@ namespace Tests.ZenvoRix
             Build.Set(view, "_viewport", viewport);
             Build.Set(view, "_container", container);
             Build.Set(view, "_camera", camera);
+            viewport.gameObject.AddComponent<Image>();
+            new GameObject("EventSystem").AddComponent<EventSystem>();
             EngineHost.Step();
 
-            Slide(1, 0);
-            view.OnBeginDrag(new PointerEventData(null) { pointerId = 3 });
-            Slide(10, -30);
-            Assert.Equal(-300f, container.anchoredPosition.x, 2);
-            view.OnEndDrag(new PointerEventData(null));
+            // Finger 0 goes down first and lifts while finger 1, now the only touch, still drags from 960 and lifts at 630.
+            EngineHost.SetTouches(Finger(0, 1200, TouchPhase.Began));
             EngineHost.Step();
+            EngineHost.SetTouches(Finger(0, 1200, TouchPhase.Stationary), Finger(1, 960, TouchPhase.Began));
+            EngineHost.Step();
+            for (int i = 1; i <= 10; i++)
+            {
+                var dragging = Finger(1, 960 - 30 * i, TouchPhase.Moved);
+                EngineHost.SetTouches(i < 4 ? new[] { Finger(0, 1200, TouchPhase.Stationary), dragging } : i == 4 ? new[] { Finger(0, 1200, TouchPhase.Ended), dragging } : new[] { dragging });
+                EngineHost.Step();
+            }
+            Assert.Equal(-270f, container.anchoredPosition.x, 2);
+            EngineHost.SetTouches(Finger(1, 630, TouchPhase.Ended));
+            EngineHost.Run(2);
             Assert.True(container.anchoredPosition.x < -300f);
             EngineHost.Run(180);
             Assert.Equal(-600f, container.anchoredPosition.x, 3);

@@ -1,4 +1,5 @@
 // Stand-in for Unity's EventSystem, PointerEventData and drag/click handlers (UnityEngine.EventSystems); not Unity's code.
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.UI;
 
@@ -26,7 +27,8 @@ public class PointerEventData : BaseEventData
 public class EventSystem : UIBehaviour
 {
     static EventSystem cur;
-    PointerEventData press; GameObject target; bool dragging;
+    class Pointer { public PointerEventData data; public GameObject target; public bool dragging; }
+    readonly Dictionary<int, Pointer> pointers = new Dictionary<int, Pointer>();
     public int pixelDragThreshold = 10;
     public static EventSystem current { get => cur != null ? cur : cur = FindObjectOfType<EventSystem>(); set => cur = value; }
 
@@ -51,23 +53,33 @@ public class EventSystem : UIBehaviour
         return pointerId < 0 ? Hit(Input.mousePosition) != null : i >= 0 && Hit(Input.touchList[i].position) != null;
     }
 
-    // Left mouse button as pointer -1: a drag past pixelDragThreshold (begin, drag, end), else a click, to the pressed
-    // target's first handler up its parents.
+    // The left mouse button is pointer -1 and each touch is pointer fingerId: a drag past pixelDragThreshold (begin, drag,
+    // end), else a click, to the pressed target's first handler up its parents.
     void Update()
     {
-        Vector2 p = Input.mousePosition;
-        if (Input.GetMouseButtonDown(0)) { press = new PointerEventData(this) { position = p, pressPosition = p }; target = Hit(p)?.gameObject; dragging = false; }
-        if (press == null) return;
-        press.delta = p - press.position; press.position = p;
-        if (!dragging && Input.GetMouseButton(0) && (p - press.pressPosition).magnitude >= pixelDragThreshold) { dragging = true; Send<IBeginDragHandler>(h => h.OnBeginDrag(press)); }
-        if (dragging && press.delta != Vector2.zero) Send<IDragHandler>(h => h.OnDrag(press));
-        if (!Input.GetMouseButtonUp(0)) return;
-        if (dragging) Send<IEndDragHandler>(h => h.OnEndDrag(press));
-        else if (Hit(p)?.gameObject == target) Send<IPointerClickHandler>(h => h.OnPointerClick(press));
-        press = null;
+        Process(-1, Input.mousePosition, Input.GetMouseButtonDown(0), Input.GetMouseButton(0), Input.GetMouseButtonUp(0));
+        foreach (var t in Input.touches)
+        {
+            bool ended = t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled;
+            Process(t.fingerId, t.position, t.phase == TouchPhase.Began, !ended, ended);
+        }
     }
 
-    void Send<T>(System.Action<T> call)
+    void Process(int id, Vector2 p, bool down, bool held, bool up)
+    {
+        if (down) pointers[id] = new Pointer { data = new PointerEventData(this) { pointerId = id, position = p, pressPosition = p }, target = Hit(p)?.gameObject };
+        if (!pointers.TryGetValue(id, out var ptr)) return;
+        var press = ptr.data;
+        press.delta = p - press.position; press.position = p;
+        if (!ptr.dragging && held && (p - press.pressPosition).magnitude >= pixelDragThreshold) { ptr.dragging = true; Send<IBeginDragHandler>(ptr.target, h => h.OnBeginDrag(press)); }
+        if (ptr.dragging && press.delta != Vector2.zero) Send<IDragHandler>(ptr.target, h => h.OnDrag(press));
+        if (!up) return;
+        if (ptr.dragging) Send<IEndDragHandler>(ptr.target, h => h.OnEndDrag(press));
+        else if (Hit(p)?.gameObject == ptr.target) Send<IPointerClickHandler>(ptr.target, h => h.OnPointerClick(press));
+        pointers.Remove(id);
+    }
+
+    static void Send<T>(GameObject target, System.Action<T> call)
     {
         for (var t = target ? target.transform : null; t != null; t = t.parent)
             if (t.GetComponent<T>() is T h) { call(h); return; }
