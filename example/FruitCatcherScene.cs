@@ -1,13 +1,15 @@
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 using Zenject;
 using ZenvoRix;
 
 /// <summary>
 /// The fruit-catcher scene, built in code with what its scene file would hold: camera, main UI,
-/// the pet, the drag plane, PlayerRoot (dragged, with the bucket), spawner with its fruit prefabs,
-/// recycler, the minigame controller and a SceneContext running the game's installer.
+/// the pet, the drag plane, PlayerRoot (dragged, with the bucket and its catch effects), spawner with
+/// its fruit prefabs, recycler, the minigame controller with its sound clips and counter texts, and a
+/// SceneContext running the game's installer.
 /// </summary>
 public class FruitCatcherScene
 {
@@ -16,6 +18,7 @@ public class FruitCatcherScene
 	public Doumi Pet;
 	public Transform PlayerRoot;
 	public Transform Bucket;
+	public EffectController[] CatchEffects;
 	public Camera Camera;
 
 	public static FruitCatcherScene Build()
@@ -52,6 +55,10 @@ public class FruitCatcherScene
 		Set(dragArea, "colliders", new List<Collider>());
 		Set(drag, "dragAreaController", dragArea);
 		scene.Bucket = Child("Bucket", scene.PlayerRoot, Vector3.zero).transform;
+		var bucketArea = scene.Bucket.gameObject.AddComponent<BoxCollider>();
+		bucketArea.size = new Vector3(0.8f, 0.3f, 0.8f);
+		bucketArea.isTrigger = true;
+		scene.CatchEffects = new[] { Effect("FxGetPoint", scene.Bucket), Effect("FxGetLife", scene.Bucket), Effect("FxBomb", scene.Bucket) };
 
 		var player = new GameObject("FruitPlayer").AddComponent<FruitPlayerController>();
 		Set(player, "dpDrag3D", drag);
@@ -59,6 +66,9 @@ public class FruitCatcherScene
 		Set(player, "defaultDoumiPos", dragPlane.transform);
 		Set(player, "RAC", new RuntimeAnimatorController());
 		Set(player, "bucketTransform", scene.Bucket);
+		Set(player, "fxGetPoint", scene.CatchEffects[0]);
+		Set(player, "fxGetLife", scene.CatchEffects[1]);
+		Set(player, "fxBomb", scene.CatchEffects[2]);
 
 		var prefabs = new GameObject("Prefabs");
 		prefabs.SetActive(false);
@@ -70,9 +80,9 @@ public class FruitCatcherScene
 		scene.Spawner.spawCollider = spawnArea;
 		scene.Spawner.fruitPrefabs = new[]
 		{
-			Fruit("Apple", FruitType.Apple, 0.5f, prefabs.transform),
-			Fruit("Banana", FruitType.Banana, 1.0f, prefabs.transform),
-			Fruit("Bomb", FruitType.Bomb, 1.5f, prefabs.transform)
+			Fruit("Apple", FruitType.Apple, 0.5f, 10, 0, prefabs.transform),
+			Fruit("Banana", FruitType.Banana, 1.0f, 0, 1, prefabs.transform),
+			Fruit("Bomb", FruitType.Bomb, 1.5f, 0, -1, prefabs.transform)
 		};
 
 		var recycler = new GameObject("FruitRecycler").AddComponent<FruitRecycler>();
@@ -80,15 +90,21 @@ public class FruitCatcherScene
 		var recycleArea = recycler.gameObject.AddComponent<BoxCollider>();
 		recycleArea.size = new Vector3(20.0f, 1.0f, 4.0f);
 		recycleArea.isTrigger = true;
-		recycler.effectController = new GameObject("BreakFX").AddComponent<EffectController>();
-		Child("Particles", recycler.effectController.transform, Vector3.zero).AddComponent<ParticleSystem>();
+		recycler.effectController = Effect("BreakFX", null);
 
 		scene.Controller = new GameObject("FruitCatcher").AddComponent<FruitCatcherController>();
 		scene.Controller.dragPlane = dragPlane;
-		scene.Controller.uiController = new GameObject("FruitUI").AddComponent<FruitCatcherUIController>();
-		scene.Controller.SceneSoundPlayer = scene.Controller.gameObject.AddComponent<SoundPlayer>();
+		var ui = new GameObject("FruitUI").AddComponent<FruitCatcherUIController>();
+		ui.lifeText = Child("LifeText", ui.transform, Vector3.zero).AddComponent<Text>();
+		ui.scoreText = Child("ScoreText", ui.transform, Vector3.zero).AddComponent<Text>();
+		scene.Controller.uiController = ui;
+		var sound = scene.Controller.gameObject.AddComponent<SoundPlayer>();
+		sound.audioSource = scene.Controller.gameObject.AddComponent<AudioSource>();
+		sound.clips = new[] { new AudioClip { name = "MG2_DropFruit" } };
+		scene.Controller.SceneSoundPlayer = sound;
 		scene.Controller.playerController = player;
 		scene.Controller.fruitSpawer = scene.Spawner;
+		scene.Controller.bucketListener = scene.Bucket.gameObject.AddComponent<ColliderEventListener>();
 
 		var context = new GameObject("SceneContext");
 		context.AddComponent<GameInstaller>();
@@ -104,8 +120,17 @@ public class FruitCatcherScene
 		return child;
 	}
 
-	// A fruit prefab falls with gravity, one every 2 s after its first delay.
-	private static FruitProperty Fruit(string name, FruitType type, float delay, Transform prefabs)
+	// A one-shot effect: its particles play where it stands.
+	private static EffectController Effect(string name, Transform parent)
+	{
+		var effect = Child(name, parent, Vector3.zero).AddComponent<EffectController>();
+		Child("Particles", effect.transform, Vector3.zero).AddComponent<ParticleSystem>();
+		return effect;
+	}
+
+	// A fruit prefab falls with gravity, one every 2 s after its first delay; caught, it gives its
+	// points and life.
+	private static FruitProperty Fruit(string name, FruitType type, float delay, int points, int life, Transform prefabs)
 	{
 		var fruit = Child(name, prefabs, Vector3.zero);
 		fruit.tag = "MinigameFruit";
@@ -114,6 +139,8 @@ public class FruitCatcherScene
 		var property = fruit.AddComponent<FruitProperty>();
 		property.type = type;
 		property.delay = delay;
+		property.points = points;
+		property.life = life;
 		property.freqCurve = new AnimationCurve(new Keyframe(0.0f, 2.0f));
 		property.fxBreakColor = Color.red;
 		return property;

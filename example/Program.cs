@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// Plays the fruit-catcher minigame on the engine stand-in: builds its scene, runs 6 s of frames
-/// with a mouse drag to the left, and prints what the game does.
+/// Plays the fruit-catcher minigame on the engine stand-in: builds its scene, runs 6 s of frames,
+/// drags the pet with the mouse under the falling fruit from 1 s to 3 s and then lets go, and prints
+/// what the game does.
 /// </summary>
 public static class Program
 {
@@ -15,24 +17,31 @@ public static class Program
 		EngineHost.IsEditor = true;
 		var scene = FruitCatcherScene.Build();
 		var controller = scene.Controller;
+		var ui = controller.uiController;
+		var played = controller.SceneSoundPlayer.audioSource.PlayedClips;
 		var fruits = new HashSet<GameObject>();
-		int life = 0;
+		string counters = "";
+		int sounds = 0;
 
 		for (int frame = 1; frame <= 360; frame++)
 		{
 			if (frame == 60)
 			{
-				Console.WriteLine("1.00s mouse pressed on the pet, dragging left");
+				Console.WriteLine("1.00s mouse pressed on the pet, dragging it under the lowest fruit");
 				EngineHost.MousePosition = scene.Camera.WorldToScreenPoint(scene.PlayerRoot.position + new Vector3(0.0f, 0.5f, 0.0f));
 				EngineHost.SetMouseButton(0, true);
 			}
-			else if (frame > 60 && frame <= 90)
+			else if (frame > 60 && frame < 180)
 			{
-				EngineHost.MousePosition += new Vector3(-12.0f, 0.0f, 0.0f);
+				var lowest = GameObject.FindGameObjectsWithTag("MinigameFruit").OrderBy(f => f.transform.position.y).FirstOrDefault(f => f.transform.position.y > scene.Bucket.position.y);
+				if (lowest != null)
+				{
+					EngineHost.MousePosition = scene.Camera.WorldToScreenPoint(new Vector3(lowest.transform.position.x, 0.5f, 0.0f));
+				}
 			}
-			else if (frame == 120)
+			else if (frame == 180)
 			{
-				Console.WriteLine("2.00s mouse released");
+				Console.WriteLine("3.00s mouse released");
 				EngineHost.SetMouseButton(0, false);
 			}
 
@@ -46,10 +55,14 @@ public static class Program
 					Console.WriteLine(time + "spawned " + fruit.name + " at x = " + fruit.transform.position.x.ToString("0.00"));
 				}
 			}
-			if (controller.uiController.Life != life)
+			if ("score " + ui.scoreText.text + ", lives " + ui.lifeText.text != counters)
 			{
-				life = controller.uiController.Life;
-				Console.WriteLine(time + "lives: " + life + " (sounds: " + string.Join(", ", controller.SceneSoundPlayer.PlayedClips) + ")");
+				counters = "score " + ui.scoreText.text + ", lives " + ui.lifeText.text;
+				Console.WriteLine(time + counters);
+			}
+			for (; sounds < played.Count; sounds++)
+			{
+				Console.WriteLine(time + "sound " + played[sounds].name);
 			}
 			if (frame % 30 == 0)
 			{

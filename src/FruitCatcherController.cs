@@ -1,8 +1,9 @@
 using UnityEngine;
+using ZenvoRix;
 
 /// <summary>
 /// Runs the fruit minigame it owns: on Start it sets up the player, restarts the spawner and
-/// plays until the lives run out.
+/// plays until the lives run out. Fruits that enter the bucket are caught.
 /// </summary>
 public class FruitCatcherController : MonoBehaviour
 {
@@ -13,6 +14,8 @@ public class FruitCatcherController : MonoBehaviour
 		GameOver
 	}
 
+	private const string FruitTag = "MinigameFruit";
+
 	public static FruitCatcherController Instance { get; private set; }
 
 	public DPPlane dragPlane;
@@ -21,11 +24,14 @@ public class FruitCatcherController : MonoBehaviour
 
 	public FruitPlayerController playerController;
 	public FruitSpawer fruitSpawer;
+	public ColliderEventListener bucketListener;
 	[SerializeField] private int startLife = 3;
 
 	private eGameState gameState = eGameState.Ready;
 
 	public int CurrentLife { get; set; }
+
+	public int Score { get; private set; }
 
 	public eGameState GetState()
 	{
@@ -43,6 +49,8 @@ public class FruitCatcherController : MonoBehaviour
 
 		CurrentLife = startLife;
 		uiController.SetLife(CurrentLife);
+		uiController.SetScore(Score);
+		bucketListener.OnTriggerEnterEvent += OnBucketTriggerEnter;
 
 		fruitSpawer.ResetFruitsStatus();
 		fruitSpawer.SetElapseTime(0.0f);
@@ -60,6 +68,38 @@ public class FruitCatcherController : MonoBehaviour
 			fruitSpawer.StopSpaw();
 			playerController.ToggleDrag(false);
 		}
+	}
+
+	/// <summary>
+	/// A fruit caught during Play adds its points and life, plays one effect and is gone.
+	/// </summary>
+	private void OnBucketTriggerEnter(Collider other)
+	{
+		if (gameState != eGameState.Play || other.gameObject.tag != FruitTag)
+		{
+			return;
+		}
+
+		var property = other.gameObject.GetComponent<FruitProperty>();
+		Score += property.points;
+		CurrentLife += property.life;
+		uiController.SetLife(CurrentLife);
+		uiController.SetScore(Score);
+
+		if (property.type == FruitType.Bomb)
+		{
+			playerController.PlayEffectfxBomb();
+		}
+		else if (property.life > 0)
+		{
+			playerController.PlayEffectGetLife();
+		}
+		else
+		{
+			playerController.PlayEffectGetPoint();
+		}
+
+		Destroy(other.gameObject);
 	}
 
 	private void OnDestroy()

@@ -1,14 +1,21 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
-/// The minigame's on-screen counters; it keeps the values it was last told to show.
+/// The minigame's on-screen counters: life and score, each in its text.
 /// </summary>
 public class FruitCatcherUIController : MonoBehaviour
 {
-	public int Life { get; private set; }
+	public Text lifeText;
+	public Text scoreText;
 
 	public void SetLife(int life)
 	{
-		Life = life;
+		lifeText.text = life.ToString();
+	}
+
+	public void SetScore(int score)
+	{
+		scoreText.text = score.ToString();
 	}
 }

@@ -16,8 +16,8 @@ public class FruitRecycler : MonoBehaviour
 			var property = other.gameObject.GetComponent<FruitProperty>();
 			if (property != null)
 			{
-				// Only a non-bomb fruit during Play costs a life. Every tagged fruit still breaks
-				// and is destroyed.
+				// Only a non-bomb fruit during Play costs a life. Every fruit still breaks, and
+				// every tagged object is destroyed.
 				if(FruitCatcherController.Instance.GetState() == FruitCatcherController.eGameState.Play &&
 					property.type != FruitType.Bomb)
 				{
@@ -25,10 +25,10 @@ public class FruitRecycler : MonoBehaviour
 					FruitCatcherController.Instance.uiController.SetLife(FruitCatcherController.Instance.CurrentLife);
 					FruitCatcherController.Instance.SceneSoundPlayer.Play("MG2_DropFruit");
 				}
-			}
 
-			effectController.transform.position = other.transform.position;
-			effectController.Play(property.fxBreakColor);
+				effectController.transform.position = other.transform.position;
+				effectController.Play(property.fxBreakColor);
+			}
 
 			Destroy(other.gameObject);
 		}

@@ -1,15 +1,22 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Plays a scene's sound clips by id; every clip played is kept in PlayedClips.
+/// Plays a scene's sound clips, looked up by name, through its AudioSource.
 /// </summary>
 public class SoundPlayer : MonoBehaviour
 {
-	public List<string> PlayedClips { get; } = new List<string>();
+	public AudioSource audioSource;
+	public AudioClip[] clips;
 
 	public void Play(string clipId)
 	{
-		PlayedClips.Add(clipId);
+		var clip = System.Array.Find(clips, c => c.name == clipId);
+		if (clip == null)
+		{
+			Debug.LogWarning("SoundPlayer: no clip named " + clipId);
+			return;
+		}
+
+		audioSource.PlayOneShot(clip);
 	}
 }

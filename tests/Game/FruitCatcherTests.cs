@@ -18,10 +18,15 @@ namespace Tests.Game
 
         static GameObject[] Fruits() => GameObject.FindGameObjectsWithTag("MinigameFruit");
 
-        static GameObject Drop(FruitCatcherScene scene, int prefab)
+        static GameObject Fruit(FruitCatcherScene scene, int prefab) => Object.Instantiate(scene.Spawner.fruitPrefabs[prefab].gameObject);
+
+        static readonly Vector3 Recycler = new Vector3(0.0f, -1.5f, 0.0f);
+
+        static Vector3 InBucket(FruitCatcherScene scene) => scene.Bucket.position + new Vector3(0.0f, 0.5f, 0.0f);
+
+        static GameObject Drop(GameObject fruit, Vector3 at)
         {
-            var fruit = Object.Instantiate(scene.Spawner.fruitPrefabs[prefab].gameObject);
-            fruit.transform.position = new Vector3(0.0f, -1.5f, 0.0f);
+            fruit.transform.position = at;
             EngineHost.Run(3);
             return fruit;
         }
@@ -30,6 +35,8 @@ namespace Tests.Game
         public void FruitsSpawnAfterTheirDelaysOnAlternatingSidesAndADropCostsALife()
         {
             var scene = Start();
+            // The pet stands aside, so no fruit falls into the bucket.
+            scene.PlayerRoot.position = new Vector3(-20.0f, 0.0f, 0.0f);
             float start = Time.time;
             var seen = new HashSet<GameObject>();
             var spawned = new List<(string name, float time, float x)>();
@@ -46,26 +53,63 @@ namespace Tests.Game
                 Assert.True(spawned[i - 1].x < 1.0f ? spawned[i].x >= spawned[i - 1].x + 1.5f : spawned[i].x <= spawned[i - 1].x - 1.5f);
 
             Assert.True(EngineHost.RunUntil(() => scene.Controller.CurrentLife < 3, 120));
-            Assert.Equal(2, scene.Controller.uiController.Life);
-            Assert.Equal(new[] { "MG2_DropFruit" }, scene.Controller.SceneSoundPlayer.PlayedClips);
+            Assert.Equal("2", scene.Controller.uiController.lifeText.text);
+            Assert.Equal(new[] { "MG2_DropFruit" }, scene.Controller.SceneSoundPlayer.audioSource.PlayedClips.Select(c => c.name));
             Assert.DoesNotContain(Fruits(), f => f.name == "Apple(Clone)");
             Assert.Empty(EngineHost.Exceptions);
         }
 
         [Fact]
-        public void OnlyANonBombDroppedDuringPlayCostsALife()
+        public void OnlyANonBombDroppedDuringPlayCostsALifeAndEveryTaggedObjectIsDestroyed()
         {
             var scene = Start();
-            var bomb = Drop(scene, 2);
-            Assert.False(bomb);
+            Assert.False(Drop(Fruit(scene, 2), Recycler));
+            var noFruit = new GameObject("Stone") { tag = "MinigameFruit" };
+            noFruit.AddComponent<SphereCollider>();
+            noFruit.AddComponent<Rigidbody>();
+            Assert.False(Drop(noFruit, Recycler));
             Assert.Equal(3, scene.Controller.CurrentLife);
+            Assert.Empty(EngineHost.Exceptions);
 
             scene.Controller.CurrentLife = 0;
             EngineHost.Step();
             Assert.Equal(FruitCatcherController.eGameState.GameOver, scene.Controller.GetState());
-            Assert.False(Drop(scene, 0));
+            Assert.False(Drop(Fruit(scene, 0), Recycler));
             Assert.Equal(0, scene.Controller.CurrentLife);
-            Assert.Empty(scene.Controller.SceneSoundPlayer.PlayedClips);
+            Assert.Empty(scene.Controller.SceneSoundPlayer.audioSource.PlayedClips);
+        }
+
+        [Fact]
+        public void TheBucketCatchesFruitsForTheirPointsAndLifeWithOneEffectEach()
+        {
+            var scene = Start();
+            EngineHost.RunSeconds(0.2f);
+            var ui = scene.Controller.uiController;
+            var shown = new List<string>();
+            for (int prefab = 0; prefab < 3; prefab++)
+            {
+                Assert.False(Drop(Fruit(scene, prefab), InBucket(scene)));
+                shown.Add(ui.scoreText.text + " " + ui.lifeText.text + " " + string.Concat(scene.CatchEffects.Select(fx => fx.GetComponentInChildren<ParticleSystem>().isPlaying ? 1 : 0)));
+            }
+
+            // Apple 10 points, banana one life, bomb a life less: point, life and bomb effects.
+            Assert.Equal(new[] { "10 3 100", "10 4 110", "10 3 111" }, shown);
+            Assert.Empty(scene.Controller.SceneSoundPlayer.audioSource.PlayedClips);
+        }
+
+        [Fact]
+        public void TheBucketCatchesNothingUntaggedOrOutsidePlay()
+        {
+            var scene = Start();
+            EngineHost.RunSeconds(0.2f);
+            var untagged = Fruit(scene, 0);
+            untagged.tag = "Untagged";
+            Assert.True(Drop(untagged, InBucket(scene)));
+
+            scene.Controller.CurrentLife = 0;
+            EngineHost.Step();
+            Assert.True(Drop(Fruit(scene, 1), InBucket(scene)));
+            Assert.Equal((0, 0), (scene.Controller.Score, scene.Controller.CurrentLife));
         }
 
         [Fact]
