@@ -55,9 +55,10 @@ public static class Program
 					Console.WriteLine(time + "spawned " + fruit.name + " at x = " + fruit.transform.position.x.ToString("0.00"));
 				}
 			}
-			if ("score " + ui.scoreText.text + ", lives " + ui.lifeText.text != counters)
+			string shown = "score " + ui.scoreText.text + ", lives " + ui.lifeText.text;
+			if (shown != counters)
 			{
-				counters = "score " + ui.scoreText.text + ", lives " + ui.lifeText.text;
+				counters = shown;
 				Console.WriteLine(time + counters);
 			}
 			for (; sounds < played.Count; sounds++)

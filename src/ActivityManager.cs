@@ -2,8 +2,8 @@ using System;
 using Zenject;
 
 /// <summary>
-/// Holds the pet's current activity, Idle until another one starts. An evolution is queued first and started later, when the
-/// level-up steps before it are done.
+/// Holds the pet's current activity, Idle until another one starts. An evolution is queued first
+/// and started later, when the level-up steps before it are done.
 /// </summary>
 public class ActivityManager
 {
