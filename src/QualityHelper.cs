@@ -369,7 +369,7 @@ public static class QualityHelper
         {
             // Reads android.os.Build.VERSION.SDK_INT through JNI, where "I" is the JNI signature
             // for int. This needs the Android Java VM, so it only works in an Android player.
-            IntPtr clazz = AndroidJNI.FindClass("android.os.Build$VERSION");
+            IntPtr clazz = AndroidJNI.FindClass("android/os/Build$VERSION");
             IntPtr fieldID = AndroidJNI.GetStaticFieldID(clazz, "SDK_INT", "I");
             int sdkInt = AndroidJNI.GetStaticIntField(clazz, fieldID);
             // API level 22 or lower gets AndroidLow before any shader or processor check.

@@ -81,8 +81,9 @@ namespace ZenvoRix
                 }
                 else if (rigidbody2D)
                 {
-                    // Rigidbody2D spins only around Z, so only the Z component is applied.
-                    rigidbody2D.angularVelocity = GetTargetAngularVelocity(targetNormal.Value).z;
+                    // Rigidbody2D spins only around Z, so only the Z component is applied, in
+                    // degrees per second.
+                    rigidbody2D.angularVelocity = GetTargetAngularVelocity(targetNormal.Value).z * Mathf.Rad2Deg;
                 }
             }
         }

@@ -84,7 +84,7 @@ namespace ZenvoRix
                 }
                 else if (rigidbody2D)
                 {
-                    rigidbody2D.angularVelocity = angularVelocity.z;
+                    rigidbody2D.angularVelocity = angularVelocity.z * Mathf.Rad2Deg;
                 }
             }
 

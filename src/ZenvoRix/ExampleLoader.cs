@@ -14,6 +14,16 @@ namespace ZenvoRix
             Loader.OnLoadAdditionalScenes += OnLoadAdditionalScenes;
         }
 
+        private void OnDestroy()
+        {
+            // Loading allexamples again never removes the handler, so it is released here; for any
+            // other scene it stays to add the back button to that scene.
+            if (Loader.GetLoadingScene() == "allexamples")
+            {
+                Loader.OnLoadAdditionalScenes -= OnLoadAdditionalScenes;
+            }
+        }
+
         private void OnLoadAdditionalScenes(Loader loader)
         {
             if (Loader.GetLoadingScene() != "allexamples")

@@ -3,10 +3,12 @@ using System;
 
 namespace ZenvoRix {
 	public static class GUIDGenerator {
+		// One generator shared by every call, so two calls in the same millisecond still draw
+		// different numbers.
+		private static readonly System.Random random = new System.Random();
 
 		public static string GetUniqueID() 
 		{
-			var random = new System.Random();
 			var utcNow = new DateTime(1970, 1, 1, 8, 0, 0, DateTimeKind.Utc);
 			double ticks = (DateTime.UtcNow - utcNow).TotalSeconds;
 			

@@ -109,6 +109,40 @@ namespace Tests.ZenvoRix
             Near(new Vector3(expectedX, 0, 0), drag.transform.position);
         }
 
+        // On a plane facing the camera, a 2D body turned 30 degrees aligns to 0; one swept a quarter turn around it follows.
+        [Theory]
+        [InlineData(DPDragModeType.MovePhysics, 30f, 0f)]
+        [InlineData(DPDragModeType.RotatePhysics, 0f, 90f)]
+        public void PhysicsModesTurnA2DBodyInDegreesPerSecond(DPDragModeType mode, float start, float expected)
+        {
+            EngineHost.Reset();
+            EngineHost.IsEditor = true;
+            Build.MainCamera(new Vector3(0, 0, -10));
+            var plane = Build.With<DPPlane>("plane", Vector3.zero);
+            plane.transform.rotation = Quaternion.Euler(0, 180, 0);
+            var sprite = Build.With<BoxCollider2D>("sprite", new Vector3(1, 0, 0));
+            sprite.size = new Vector2(0.5f, 0.5f);
+            sprite.transform.rotation = Quaternion.Euler(0, 0, start);
+            sprite.gameObject.AddComponent<Rigidbody2D>().gravityScale = 0;
+            sprite.gameObject.AddComponent<DPRaycastReceiver>();
+            var drag = sprite.gameObject.AddComponent<DPDrag2D>();
+            var area = new DPDragAreaController2D { dragOnPlane = true, fallbackPlane = plane };
+            Build.Set(area, "dragColliders", new List<Collider2D>());
+            Build.Set(drag, "dragAreaController", area);
+            drag.Settings.dragModeType = mode;
+            drag.Settings.alignWithSurfaceNormals = true;
+            drag.Settings.rotationSpeed = 1;
+            EngineHost.Step();
+            foreach (var x in new[] { 1.2f, 1.5f })
+            {
+                Build.Mouse(new Vector3(x, 0, 0), true);
+                EngineHost.Run(5);
+            }
+            Build.Mouse(new Vector3(1, 0.5f, 0), true);
+            EngineHost.Run(30);
+            Assert.Equal(expected, Math.Abs(Mathf.DeltaAngle(0, sprite.transform.eulerAngles.z)), 0);
+        }
+
         // The cube rests on the board's face; one frame towards x 0.6 moves it a sixth of the gap.
         float OneFrame(Action<DPDrag3D> setup, out DPDrag3D drag)
         {

@@ -29,7 +29,11 @@ namespace Tests.ZenvoRix
                 go.AddComponent<Loader>();
             });
             foreach (var name in new[] { "empty", "target", "allexamples", "backbutton", "other" })
-                EngineHost.RegisterScene(name, () => log.Add(name));
+                EngineHost.RegisterScene(name, () =>
+                {
+                    log.Add(name);
+                    if (name == "allexamples") new GameObject("examples").AddComponent<ExampleLoader>();
+                });
             new GameObject("examples").AddComponent<ExampleLoader>();
 
             ExampleLoader.LoadScene(scene);
@@ -41,6 +45,11 @@ namespace Tests.ZenvoRix
             Assert.Equal(expected, string.Join(" ", log));
             Assert.False(Loader.IsLoading());
             Assert.Null(Object.FindObjectOfType<Loader>());
+
+            // Only an ExampleLoader of the scene being left adds the back button to the next one.
+            Loader.LoadScene("target");
+            EngineHost.RunSeconds(3);
+            Assert.Single(log.FindAll(entry => entry == "backbutton"));
         }
     }
 }

@@ -63,7 +63,7 @@ namespace Tests.DRATEREX.IAP
         }
 
         [Fact]
-        public void Setup_FailsWithoutItemsAndCachesNothing()
+        public void Setup_FailsWithoutItemsCachesNothingAndLeavesPurchaseAndRestoreFailing()
         {
             var iap = new IAPBase(null);
             InitializeIAPBaseError? failure = null;
@@ -71,6 +71,12 @@ namespace Tests.DRATEREX.IAP
             iap.Setup(new IAPItemDatabase());
             Assert.Equal(InitializeIAPBaseError.NoProductsAvailable, failure);
             Assert.Empty(iap.GetMostUpdatedItemData());
+
+            var restoreFailures = 0;
+            iap.OnRestoreFailed += () => restoreFailures++;
+            Assert.Equal(IAPBasePurchaseError.ItemUnknown, iap.Purchase(Hat));
+            iap.Restore();
+            Assert.Equal(1, restoreFailures);
         }
 
         [Fact]

@@ -122,7 +122,8 @@ namespace DRATEREX.IAP.Base
 
         public IAPBasePurchaseError Purchase(string itemID)
         {
-            IAPBasePurchaseError error = _purchaseAction.Purchase(itemID);
+            // Before a successful setup no item is known to sell.
+            IAPBasePurchaseError error = _purchaseAction != null ? _purchaseAction.Purchase(itemID) : IAPBasePurchaseError.ItemUnknown;
             return error;
         }
         
@@ -146,7 +147,15 @@ namespace DRATEREX.IAP.Base
         
         public void Restore()
         {
-            _restoreAction.Restore();
+            if (_restoreAction != null)
+            {
+                _restoreAction.Restore();
+            }
+            else
+            {
+                // Before a successful setup there is no store to restore from.
+                OnRestoringFailed(RestoreIAPBaseError.NothingToRestore);
+            }
         }
         
         private void OnRestoringFailed(RestoreIAPBaseError restoreError)

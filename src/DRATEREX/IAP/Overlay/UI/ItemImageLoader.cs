@@ -199,11 +199,15 @@ namespace DRATEREX.IAP.Overlay.UI
         {
             _loadingFromDiskImages.Remove(imageData.ImageURL);
             
-            // Cancelled results are not kept, yet their waiting clients are still told the load
-            // ended below.
+            // Cancelled results are unloaded instead of kept, yet their waiting clients are still
+            // told the load ended below.
             if (!_loadingFromDiskCancelled.Contains(imageData.ImageURL))
             {
                 _loadedImages.Add(imageData);
+            }
+            else
+            {
+                UnloadImage(imageData.ImageContent);
             }
 
             // Clients are collected first because removing from the set while enumerating it would
