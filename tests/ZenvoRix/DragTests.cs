@@ -109,7 +109,7 @@ namespace Tests.ZenvoRix
             Near(new Vector3(expectedX, 0, 0), drag.transform.position);
         }
 
-        // On a plane facing the camera, a 2D body turned 30 degrees aligns to 0; one swept a quarter turn around it follows.
+        // Against a plane facing the camera, a 2D body turned 30 degrees aligns back to 0, and one the pointer sweeps a quarter turn around follows to 90.
         [Theory]
         [InlineData(DPDragModeType.MovePhysics, 30f, 0f)]
         [InlineData(DPDragModeType.RotatePhysics, 0f, 90f)]
