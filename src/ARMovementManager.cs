@@ -256,10 +256,10 @@ public class ARMovementManager : MonoBehaviour {
         transform.DOKill();
         // Upward jumps use power 0.5 and downward jumps 0.3. Every jump is a single hop lasting 1
         // s.
-        var fast = transform.position.y < point.y;
-        var speed = !fast ? moveSpeedNormal : 0.5f;
+        var jumpsUp = transform.position.y < point.y;
+        var jumpPower = !jumpsUp ? moveSpeedNormal : 0.5f;
         doumi.AnimationManager.PlayAnimation(DoumiAnimation.Jump, overrideAnimation: true);
-        transform.DOJump(point, speed, 1, 1f).OnComplete(OnComplete);
+        transform.DOJump(point, jumpPower, 1, 1f).OnComplete(OnComplete);
     }
 
     private void OnJumpedToPlane(ARPlaneObject plane) {

@@ -86,7 +86,6 @@ public class FruitPlayerController : MonoBehaviour
 		// centred at x = 1, X stays within -2..4.
 		var x = PlayerRoot.position.x + offset.x;
 		var width = FruitCatcherController.Instance.dragPlane.width;
-		var height = FruitCatcherController.Instance.dragPlane.height;
 		var minX = FruitCatcherController.Instance.dragPlane.transform.position.x + (-width / 2);
 		var maxX = FruitCatcherController.Instance.dragPlane.transform.position.x + (width / 2);
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using InGameUI.BottomBar;
 using UnityEngine;
 
 [CreateAssetMenu(fileName = "GiftBox", menuName = "GiftBox/NormalGiftBox")]
@@ -223,7 +224,7 @@ public class GiftBox : GiftBoxBase
             {
                 var result = RewardManager.Instance.GetControlledRandomPlantReward();
                 // Seed item ids are 12000 plus the enum value of the plant result.
-                var itemId = 12000 + (int)result;
+                var itemId = (int)BottomBarInventoryCategoryType.Plant + (int)result;
                 rewardItems.Add(new GiftItemData(itemId, 1));
             }
         }
@@ -235,9 +236,7 @@ public class GiftBox : GiftBoxBase
         int rewardXP = hasXP ? (randomXPAmount ? Random.Range(minXPAmount, maxXPAmount + 1) : XPAmount) : -1;
 
         // An empty item list becomes null, which PlayerReward's string methods treat as no items.
-        PlayerReward reward = new PlayerReward(rewardItems.Count == 0 ? null : rewardItems.ToArray(), rewardCoins, rewardGems, rewardXP);
-
-        return reward;
+        return new PlayerReward(rewardItems.Count == 0 ? null : rewardItems.ToArray(), rewardCoins, rewardGems, rewardXP);
     }
 
     private PlayerReward GenerateAdvertisementReward()
@@ -257,22 +256,18 @@ public class GiftBox : GiftBoxBase
             rewardCoins = Random.Range(minCoinAmount, maxCoinAmount + 1);
         }
 
-        PlayerReward reward = new PlayerReward(null, rewardCoins, rewardGems, rewardXP);
-
-        return reward;
+        return new PlayerReward(null, rewardCoins, rewardGems, rewardXP);
     }
 
     private PlayerReward GenerateSeedReward(InventoryData currentPlayerInventory, int baseItemId = 0)
     {
-        int itemAmount = randomSeedAmount;
-
         List<GiftItemData> rewardItems = new List<GiftItemData>();
 
-        for (int i = 0; i < itemAmount; i++)
+        for (int i = 0; i < randomSeedAmount; i++)
         {
             // Unlike the standard path, this passes baseItemId on to the plant roll.
             var result = RewardManager.Instance.GetControlledRandomPlantReward(baseItemId);
-            var itemId = 12000 + (int)result;
+            var itemId = (int)BottomBarInventoryCategoryType.Plant + (int)result;
             rewardItems.Add(new GiftItemData(itemId, 1));
         }
 
@@ -280,8 +275,6 @@ public class GiftBox : GiftBoxBase
         int rewardGems = -1;
         int rewardXP = -1;
 
-        PlayerReward reward = new PlayerReward(rewardItems.Count == 0 ? null : rewardItems.ToArray(), rewardCoins, rewardGems, rewardXP);
-
-        return reward;
+        return new PlayerReward(rewardItems.Count == 0 ? null : rewardItems.ToArray(), rewardCoins, rewardGems, rewardXP);
     }
 }

@@ -48,17 +48,13 @@ public static class QualityHelper
         /// </summary>
         public static void SelectQuality()
         {
-            QualityLevels qualityLevel = QualityLevels.iOSDefault;
-            qualityLevel = PickQualityLevelBasedOnAndroidVersion();
-            SetDeviceQuality(qualityLevel);
+            SetDeviceQuality(PickQualityLevelBasedOnAndroidVersion());
             isQualitySelected = true;
         }
 
         private static QualityLevels PickQualityForiOS()
         {
-            QualityLevels qualityLevel = QualityLevels.iOSDefault;
-            qualityLevel = IPhonePlatformType(SystemInfo.deviceModel);
-            return qualityLevel;
+            return IPhonePlatformType(SystemInfo.deviceModel);
         }
 
         private static QualityLevels PickQualityForAndroid()

@@ -36,9 +36,9 @@ public static class ResourceManager
     static T LoadObject<T>(string objectPath) where T : Object
     {
         // The cache key is the bare objectPath without the search prefix.
-        var load = defaultSearchPath + objectPath;
+        var resourcePath = defaultSearchPath + objectPath;
 
-        T loadedObject = Resources.Load<T>(load);
+        T loadedObject = Resources.Load<T>(resourcePath);
 
         // Failed loads are not cached, so every later request for a missing path retries and warns
         // again.

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using InGameUI.BottomBar;
 using UnityEngine;
 using Random = UnityEngine.Random;
 
@@ -46,7 +47,7 @@ public class RewardManager : MonoBehaviour
     public PlantType GetControlledRandomPlantReward(int baseItemId = 0)
     {
         var plants = ((PlantType[])Enum.GetValues(typeof(PlantType)))
-            .Where(plant => plant != lastPlant && 12000 + (int)plant != baseItemId).ToArray();
+            .Where(plant => plant != lastPlant && (int)BottomBarInventoryCategoryType.Plant + (int)plant != baseItemId).ToArray();
         lastPlant = plants[Random.Range(0, plants.Length)];
         return lastPlant;
     }
