@@ -46,9 +46,7 @@ public class DPPlane : MonoBehaviour
         plane.Raycast(ray, out distance);
 
         var result = ray.GetPoint(distance);
-        var clampedResult = ClampToPlane(result);                        
-
-        return clampedResult;
+        return ClampToPlane(result);
     }
 
     private void OnDrawGizmos()

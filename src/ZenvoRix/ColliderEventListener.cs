@@ -45,30 +45,30 @@ namespace ZenvoRix
         {
             add
             {
-                var handleCollision = collisionEnterHandlers;
-                HandleCollision handleCollision2;
+                var current = collisionEnterHandlers;
+                HandleCollision snapshot;
                 do
                 {
-                    handleCollision2 = handleCollision;
-                    handleCollision = System.Threading.Interlocked.CompareExchange(ref collisionEnterHandlers,
-                        (HandleCollision) System.Delegate.Combine(handleCollision2, value),
-                        handleCollision);
-                } while (handleCollision != handleCollision2);
+                    snapshot = current;
+                    current = System.Threading.Interlocked.CompareExchange(ref collisionEnterHandlers,
+                        (HandleCollision) System.Delegate.Combine(snapshot, value),
+                        current);
+                } while (current != snapshot);
             }
             // Removing the last handler sets the field back to null. Removing a handler that was
             // never added leaves the list unchanged. If a handler was added twice, one remove
             // drops only its last occurrence, so it is still called once.
             remove
             {
-                var handleCollision = collisionEnterHandlers;
-                HandleCollision handleCollision2;
+                var current = collisionEnterHandlers;
+                HandleCollision snapshot;
                 do
                 {
-                    handleCollision2 = handleCollision;
-                    handleCollision = System.Threading.Interlocked.CompareExchange(ref collisionEnterHandlers,
-                        (HandleCollision) System.Delegate.Remove(handleCollision2, value),
-                        handleCollision);
-                } while (handleCollision != handleCollision2);
+                    snapshot = current;
+                    current = System.Threading.Interlocked.CompareExchange(ref collisionEnterHandlers,
+                        (HandleCollision) System.Delegate.Remove(snapshot, value),
+                        current);
+                } while (current != snapshot);
             }
         }
 
@@ -76,27 +76,27 @@ namespace ZenvoRix
         {
             add
             {
-                var handleCollision = collisionExitHandlers;
-                HandleCollision handleCollision2;
+                var current = collisionExitHandlers;
+                HandleCollision snapshot;
                 do
                 {
-                    handleCollision2 = handleCollision;
-                    handleCollision = System.Threading.Interlocked.CompareExchange(ref collisionExitHandlers,
-                        (HandleCollision) System.Delegate.Combine(handleCollision2, value),
-                        handleCollision);
-                } while (handleCollision != handleCollision2);
+                    snapshot = current;
+                    current = System.Threading.Interlocked.CompareExchange(ref collisionExitHandlers,
+                        (HandleCollision) System.Delegate.Combine(snapshot, value),
+                        current);
+                } while (current != snapshot);
             }
             remove
             {
-                var handleCollision = collisionExitHandlers;
-                HandleCollision handleCollision2;
+                var current = collisionExitHandlers;
+                HandleCollision snapshot;
                 do
                 {
-                    handleCollision2 = handleCollision;
-                    handleCollision = System.Threading.Interlocked.CompareExchange(ref collisionExitHandlers,
-                        (HandleCollision) System.Delegate.Remove(handleCollision2, value),
-                        handleCollision);
-                } while (handleCollision != handleCollision2);
+                    snapshot = current;
+                    current = System.Threading.Interlocked.CompareExchange(ref collisionExitHandlers,
+                        (HandleCollision) System.Delegate.Remove(snapshot, value),
+                        current);
+                } while (current != snapshot);
             }
         }
 
@@ -104,27 +104,27 @@ namespace ZenvoRix
         {
             add
             {
-                var handleCollision = collisionStayHandlers;
-                HandleCollision handleCollision2;
+                var current = collisionStayHandlers;
+                HandleCollision snapshot;
                 do
                 {
-                    handleCollision2 = handleCollision;
-                    handleCollision = System.Threading.Interlocked.CompareExchange(ref collisionStayHandlers,
-                        (HandleCollision) System.Delegate.Combine(handleCollision2, value),
-                        handleCollision);
-                } while (handleCollision != handleCollision2);
+                    snapshot = current;
+                    current = System.Threading.Interlocked.CompareExchange(ref collisionStayHandlers,
+                        (HandleCollision) System.Delegate.Combine(snapshot, value),
+                        current);
+                } while (current != snapshot);
             }
             remove
             {
-                var handleCollision = collisionStayHandlers;
-                HandleCollision handleCollision2;
+                var current = collisionStayHandlers;
+                HandleCollision snapshot;
                 do
                 {
-                    handleCollision2 = handleCollision;
-                    handleCollision = System.Threading.Interlocked.CompareExchange(ref collisionStayHandlers,
-                        (HandleCollision) System.Delegate.Remove(handleCollision2, value),
-                        handleCollision);
-                } while (handleCollision != handleCollision2);
+                    snapshot = current;
+                    current = System.Threading.Interlocked.CompareExchange(ref collisionStayHandlers,
+                        (HandleCollision) System.Delegate.Remove(snapshot, value),
+                        current);
+                } while (current != snapshot);
             }
         }
 
@@ -132,27 +132,27 @@ namespace ZenvoRix
         {
             add
             {
-                var handleTrigger = triggerEnterHandlers;
-                HandleTrigger handleTrigger2;
+                var current = triggerEnterHandlers;
+                HandleTrigger snapshot;
                 do
                 {
-                    handleTrigger2 = handleTrigger;
-                    handleTrigger = System.Threading.Interlocked.CompareExchange(ref triggerEnterHandlers,
-                        (HandleTrigger) System.Delegate.Combine(handleTrigger2, value),
-                        handleTrigger);
-                } while (handleTrigger != handleTrigger2);
+                    snapshot = current;
+                    current = System.Threading.Interlocked.CompareExchange(ref triggerEnterHandlers,
+                        (HandleTrigger) System.Delegate.Combine(snapshot, value),
+                        current);
+                } while (current != snapshot);
             }
             remove
             {
-                var handleTrigger = triggerEnterHandlers;
-                HandleTrigger handleTrigger2;
+                var current = triggerEnterHandlers;
+                HandleTrigger snapshot;
                 do
                 {
-                    handleTrigger2 = handleTrigger;
-                    handleTrigger = System.Threading.Interlocked.CompareExchange(ref triggerEnterHandlers,
-                        (HandleTrigger) System.Delegate.Remove(handleTrigger2, value),
-                        handleTrigger);
-                } while (handleTrigger != handleTrigger2);
+                    snapshot = current;
+                    current = System.Threading.Interlocked.CompareExchange(ref triggerEnterHandlers,
+                        (HandleTrigger) System.Delegate.Remove(snapshot, value),
+                        current);
+                } while (current != snapshot);
             }
         }
 
@@ -160,27 +160,27 @@ namespace ZenvoRix
         {
             add
             {
-                var handleTrigger = triggerExitHandlers;
-                HandleTrigger handleTrigger2;
+                var current = triggerExitHandlers;
+                HandleTrigger snapshot;
                 do
                 {
-                    handleTrigger2 = handleTrigger;
-                    handleTrigger = System.Threading.Interlocked.CompareExchange(ref triggerExitHandlers,
-                        (HandleTrigger) System.Delegate.Combine(handleTrigger2, value),
-                        handleTrigger);
-                } while (handleTrigger != handleTrigger2);
+                    snapshot = current;
+                    current = System.Threading.Interlocked.CompareExchange(ref triggerExitHandlers,
+                        (HandleTrigger) System.Delegate.Combine(snapshot, value),
+                        current);
+                } while (current != snapshot);
             }
             remove
             {
-                var handleTrigger = triggerExitHandlers;
-                HandleTrigger handleTrigger2;
+                var current = triggerExitHandlers;
+                HandleTrigger snapshot;
                 do
                 {
-                    handleTrigger2 = handleTrigger;
-                    handleTrigger = System.Threading.Interlocked.CompareExchange(ref triggerExitHandlers,
-                        (HandleTrigger) System.Delegate.Remove(handleTrigger2, value),
-                        handleTrigger);
-                } while (handleTrigger != handleTrigger2);
+                    snapshot = current;
+                    current = System.Threading.Interlocked.CompareExchange(ref triggerExitHandlers,
+                        (HandleTrigger) System.Delegate.Remove(snapshot, value),
+                        current);
+                } while (current != snapshot);
             }
         }
 
@@ -188,27 +188,27 @@ namespace ZenvoRix
         {
             add
             {
-                var handleTrigger = triggerStayHandlers;
-                HandleTrigger handleTrigger2;
+                var current = triggerStayHandlers;
+                HandleTrigger snapshot;
                 do
                 {
-                    handleTrigger2 = handleTrigger;
-                    handleTrigger = System.Threading.Interlocked.CompareExchange(ref triggerStayHandlers,
-                        (HandleTrigger) System.Delegate.Combine(handleTrigger2, value),
-                        handleTrigger);
-                } while (handleTrigger != handleTrigger2);
+                    snapshot = current;
+                    current = System.Threading.Interlocked.CompareExchange(ref triggerStayHandlers,
+                        (HandleTrigger) System.Delegate.Combine(snapshot, value),
+                        current);
+                } while (current != snapshot);
             }
             remove
             {
-                var handleTrigger = triggerStayHandlers;
-                HandleTrigger handleTrigger2;
+                var current = triggerStayHandlers;
+                HandleTrigger snapshot;
                 do
                 {
-                    handleTrigger2 = handleTrigger;
-                    handleTrigger = System.Threading.Interlocked.CompareExchange(ref triggerStayHandlers,
-                        (HandleTrigger) System.Delegate.Remove(handleTrigger2, value),
-                        handleTrigger);
-                } while (handleTrigger != handleTrigger2);
+                    snapshot = current;
+                    current = System.Threading.Interlocked.CompareExchange(ref triggerStayHandlers,
+                        (HandleTrigger) System.Delegate.Remove(snapshot, value),
+                        current);
+                } while (current != snapshot);
             }
         }
 

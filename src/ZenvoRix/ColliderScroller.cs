@@ -27,10 +27,8 @@ namespace ZenvoRix {
             var bottomRight = _camera.ViewportToWorldPoint(Vector3.right);
             bottomRight.z = transform.position.z;
 
-            var bounds = new Bounds((bottomLeft + topRight) / 2,
+            return new Bounds((bottomLeft + topRight) / 2,
                 new Vector3((bottomRight - bottomLeft).x, (topRight - bottomRight).y, 0));
-
-            return bounds;
         }
 
         private void Update() {

@@ -45,12 +45,12 @@ namespace ZenvoRix
                 if (secondTouch.touchPhase == TouchPhase.Moved || secondTouch.touchPhase == TouchPhase.Stationary)
                 {
                     Gizmos.color = Color.blue;
-                    Vector3 z = Camera.main.ScreenToWorldPoint(new Vector3(currentPosition.x, currentPosition.y, Camera.main.nearClipPlane + radius));
-                    Gizmos.DrawSphere(z, radius);
+                    Vector3 worldPoint = Camera.main.ScreenToWorldPoint(new Vector3(currentPosition.x, currentPosition.y, Camera.main.nearClipPlane + radius));
+                    Gizmos.DrawSphere(worldPoint, radius);
 
                     Gizmos.color = Color.red;
-                    z = Camera.main.ScreenToWorldPoint(new Vector3(secondTouch.touchPosition.x, secondTouch.touchPosition.y, Camera.main.nearClipPlane + radius));
-                    Gizmos.DrawSphere(z, radius);
+                    worldPoint = Camera.main.ScreenToWorldPoint(new Vector3(secondTouch.touchPosition.x, secondTouch.touchPosition.y, Camera.main.nearClipPlane + radius));
+                    Gizmos.DrawSphere(worldPoint, radius);
                 }
             }
         }

@@ -62,9 +62,9 @@ namespace ZenvoRix
                 if (dragOnPlane)
                 {
                     // The plane result may still be null while normal is set from the plane.
-                    var tempPoint = fallbackPlane.Raycast(ray);
+                    var planeHitPoint = fallbackPlane.Raycast(ray);
                     normal = fallbackPlane.Plane.normal;
-                    return tempPoint;
+                    return planeHitPoint;
                 }
                 // Callers get a zero normal, not null, on a miss.
                 normal = Vector3.zero;

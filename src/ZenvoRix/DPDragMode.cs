@@ -101,9 +101,7 @@ namespace ZenvoRix
             // shortest turn.
             euler = new Vector3(Mathf.DeltaAngle(0, euler.x), Mathf.DeltaAngle(0, euler.y), Mathf.DeltaAngle(0, euler.z));
 
-            Vector3 angularVelocity = euler * Mathf.Deg2Rad / Time.deltaTime;
-
-            return angularVelocity;
+            return euler * Mathf.Deg2Rad / Time.deltaTime;
         }
 
         protected Vector3 GetTargetAngularVelocity(Quaternion targetRotation)
@@ -115,9 +113,7 @@ namespace ZenvoRix
             Vector3 euler = rotationRelative.eulerAngles;
             euler = new Vector3(Mathf.DeltaAngle(0, euler.x), Mathf.DeltaAngle(0, euler.y), Mathf.DeltaAngle(0, euler.z));
 
-            Vector3 angularVelocity = euler * Mathf.Deg2Rad / Time.deltaTime;
-
-            return angularVelocity;
+            return euler * Mathf.Deg2Rad / Time.deltaTime;
         }
     }
 }

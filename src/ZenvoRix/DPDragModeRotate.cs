@@ -40,7 +40,7 @@ namespace ZenvoRix
 
                 // The lerp factor grows with frame time, e.g. moveSpeed 1 at 0.016 s gives about
                 // 0.16; values above 1 are clamped by Lerp.
-                drag.MyTransform.rotation = Quaternion.Lerp(drag.MyTransform.rotation, targetRotation.Value, drag.Settings.moveSpeed * Time.deltaTime * 10f);
+                drag.MyTransform.rotation = Quaternion.Lerp(drag.MyTransform.rotation, targetRotation.Value, drag.Settings.moveSpeed * Time.deltaTime * DPDragSettings.constSpeedMultiplier);
             }
 
             lastTargetPosition = targetPosition;

@@ -9,17 +9,17 @@ namespace ZenvoRix {
 
 		public static string GetUniqueID() 
 		{
-			var utcNow = new DateTime(1970, 1, 1, 8, 0, 0, DateTimeKind.Utc);
-			double ticks = (DateTime.UtcNow - utcNow).TotalSeconds;
+			var baseTime = new DateTime(1970, 1, 1, 8, 0, 0, DateTimeKind.Utc);
+			double seconds = (DateTime.UtcNow - baseTime).TotalSeconds;
 			
-			string hashValue = "";
+			string id = "";
 			// The ID is three hex fields joined by dashes: seconds since the base time, whole
 			// Time.time seconds and a random number.
-			hashValue = String.Format("{0:X}", Convert.ToInt32(ticks));
-			hashValue = hashValue + "-" + String.Format("{0:X}", Convert.ToInt32(Time.time));
-			hashValue = hashValue + "-" + String.Format("{0:X}", random.Next(int.MaxValue));
+			id = String.Format("{0:X}", Convert.ToInt32(seconds));
+			id = id + "-" + String.Format("{0:X}", Convert.ToInt32(Time.time));
+			id = id + "-" + String.Format("{0:X}", random.Next(int.MaxValue));
 			
-			return hashValue;
+			return id;
 		}	
 	}
 }

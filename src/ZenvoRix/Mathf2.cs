@@ -15,11 +15,10 @@ namespace ZenvoRix {
 	    /// scales to 0..4 and is floored to 0..3 (a draw of exactly 1000 stays at 3).
 	    /// </summary>
 	    public static int BetterRandomInt( int min, int max ){
-            int val = max - min;
-            float f1 = Random.Range( 0f, 1000f );
-            float f2 = f1 * (val + 1) / 1000;      
-            int res = (int)( min + Mathf.Min(val, (int)f2) );
-           return res;
+            int range = max - min;
+            float draw = Random.Range( 0f, 1000f );
+            float scaledDraw = draw * (range + 1) / 1000;      
+            return (int)( min + Mathf.Min(range, (int)scaledDraw) );
         }
 
 	    public static bool Between( float val, float a, float b )

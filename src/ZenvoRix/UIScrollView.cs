@@ -46,14 +46,14 @@ namespace ZenvoRix {
             var realScreenRatio = (float) Screen.width / Screen.height;
             // Real aspect over reference aspect; a 2.0 screen against a 1.5 reference gives about
             // 1.33.
-            var hW = realScreenRatio / matchedResolutionRatio;
+            var aspectRatioScale = realScreenRatio / matchedResolutionRatio;
 
             if (Mathf.Approximately(canvasScaler.matchWidthOrHeight, 1)) {
-                _widthScalingFactor = hW;
+                _widthScalingFactor = aspectRatioScale;
                 _heightScalingFactor = 1;
             } else if (Mathf.Approximately(canvasScaler.matchWidthOrHeight, 0)) {
                 _widthScalingFactor = 1;
-                _heightScalingFactor = 1 / hW;
+                _heightScalingFactor = 1 / aspectRatioScale;
             } else {
                 // With any other match value both factors stay zero, so the container does not
                 // move.
