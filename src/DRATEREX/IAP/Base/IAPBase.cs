@@ -123,8 +123,7 @@ namespace DRATEREX.IAP.Base
         public IAPBasePurchaseError Purchase(string itemID)
         {
             // Before a successful setup no item is known to sell.
-            IAPBasePurchaseError error = _purchaseAction != null ? _purchaseAction.Purchase(itemID) : IAPBasePurchaseError.ItemUnknown;
-            return error;
+            return _purchaseAction != null ? _purchaseAction.Purchase(itemID) : IAPBasePurchaseError.ItemUnknown;
         }
         
         private void OnPurchasingFailed(IAPVendorData itemData, IAPBasePurchaseError purchaseError)
@@ -180,21 +179,21 @@ namespace DRATEREX.IAP.Base
         
         public bool IsPurchased(string itemID)
         {
-            bool value = false;
+            bool isPurchased = false;
             
             List<IAPVendorData> allIAPItems = GetMostUpdatedItemData();
             IAPVendorData itemData = allIAPItems.FirstOrDefault(x => x.ID == itemID);
             
             if (itemData != null)
             {
-                value = itemData.IsBought;
+                isPurchased = itemData.IsBought;
             }
             else
             {
                 IAPBaseLogger.Log("The item " + itemID + " does not seem to be an existing item.");
             }
 
-            return value;
+            return isPurchased;
         }
 
         public void ValidateSubscriptionPurchases()

@@ -23,14 +23,12 @@ namespace DRATEREX.IAP.Base
 
 		public List<IAPVendorData> GetItems()
 		{
-			List<IAPVendorData> items = new List<IAPVendorData>(_items);
-			return items;
+			return new List<IAPVendorData>(_items);
 		}
 		
 		public IAPVendorData GetItemDataFromId(string itemId)
 		{
-			IAPVendorData itemData = _items.Find(e => e.ID == itemId);
-			return itemData;
+			return _items.Find(e => e.ID == itemId);
 		}
 		
 		public bool IsItemPurchased(string itemID)

@@ -27,8 +27,7 @@ namespace DRATEREX.IAP.Overlay.Data {
 		{
 			// LastOrDefault means a duplicate ID resolves to the last entry, and an unknown ID
 			// returns null.
-			var accessPointConfig = AccessPointConfigs.LastOrDefault(config => config.ID == accessPointID);
-			return accessPointConfig;
+			return AccessPointConfigs.LastOrDefault(config => config.ID == accessPointID);
 		}
 
 #endregion

@@ -21,9 +21,8 @@ namespace DRATEREX.IAP.Overlay.Unity
             // the source text shows until then.
             _translator.GetLocalizedText(text.text).Then(localizedText =>
             {
-                var newText = localizedText;
-                text.text = newText;
-                return newText;
+                text.text = localizedText;
+                return localizedText;
             });
         }
     }
