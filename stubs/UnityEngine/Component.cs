@@ -85,12 +85,12 @@ internal static class Messages
 {
     static readonly ConcurrentDictionary<(Type, string, int), MethodInfo> cache = new();
 
-    internal static MethodInfo Find(Type type, string name, int args) => cache.GetOrAdd((type, name, args), k =>
+    internal static MethodInfo Find(Type type, string name, int argCount) => cache.GetOrAdd((type, name, argCount), k =>
     {
         for (var t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Object); t = t.BaseType)
         {
             var ms = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(m => m.Name == name);
-            var found = ms.FirstOrDefault(m => m.GetParameters().Length == args) ?? ms.FirstOrDefault(m => m.GetParameters().Length == 0);
+            var found = ms.FirstOrDefault(m => m.GetParameters().Length == argCount) ?? ms.FirstOrDefault(m => m.GetParameters().Length == 0);
             if (found != null) return found;
         }
         return null;

@@ -1,4 +1,4 @@
-// Stand-in for Unity's SystemInfo, QualitySettings and AndroidJNI, answering from the host's settings (EngineHost.Ext.cs); not Unity's code.
+// Stand-in for Unity's SystemInfo, QualitySettings and AndroidJNI, answering from the host's settings (EngineHost.Settings.cs); not Unity's code.
 using System;
 
 namespace UnityEngine;

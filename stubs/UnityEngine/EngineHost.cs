@@ -81,7 +81,7 @@ public static partial class EngineHost
     static void Send(string message) { foreach (var mb in Scripts()) if (mb.started && Runs(mb)) Messages.Call(mb, message); }
 }
 
-// The per-frame parts, implemented in EngineHooks.Ext.cs.
+// The per-frame parts, implemented in EngineHooks.Subsystems.cs.
 internal static partial class EngineHooks
 {
     static partial void OnReset();                           // in EngineHost.Reset

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Input, Touch, TouchPhase and KeyCode, over state the host sets (EngineHost.Ext.cs); not Unity's code.
+// Stand-in for Unity's Input, Touch, TouchPhase and KeyCode, over state the host sets (EngineHost.Settings.cs); not Unity's code.
 using System.Collections.Generic;
 using System.Linq;
 

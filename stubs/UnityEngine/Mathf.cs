@@ -17,7 +17,6 @@ public static class Mathf
     public static float Sqrt(float f) => MathF.Sqrt(f);
     public static float Tan(float f) => MathF.Tan(f);
     public static float Atan2(float y, float x) => MathF.Atan2(y, x);
-    public static int RoundToInt(float f) => (int)MathF.Round(f);
     public static bool Approximately(float a, float b) => Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), Epsilon * 8);
     public static float Repeat(float t, float length) => Clamp(t - MathF.Floor(t / length) * length, 0f, length);
     // In (-180, 180].

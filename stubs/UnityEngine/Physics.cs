@@ -37,7 +37,7 @@ public abstract class Collider : Component
     }
 
     internal static Vector3 Scale(Transform t) { var s = t.lossyScale; return new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z)); }
-    internal static Vector3 Vec(Transform t, Vector3 v) => t.TransformPoint(v) - t.TransformPoint(Vector3.zero);
+    internal static Vector3 TransformVector(Transform t, Vector3 v) => t.TransformPoint(v) - t.TransformPoint(Vector3.zero);
 
     // Ray o + t*d against the box |x_i| <= h_i from outside: entry t and the entered face (n_axis = sign).
     internal static bool Slab(float[] o, float[] d, float[] h, out float t, out int axis, out float sign)
@@ -75,7 +75,7 @@ public class BoxCollider : Collider
         Vector3 o = transform.InverseTransformPoint(ray.origin), d = transform.InverseTransformPoint(ray.origin + ray.direction) - o;
         o -= center;
         bool hit = Slab(new[] { o.x, o.y, o.z }, new[] { d.x, d.y, d.z }, new[] { size.x / 2, size.y / 2, size.z / 2 }, out distance, out var a, out var s);
-        normal = Vec(transform, new Vector3(a == 0 ? s : 0, a == 1 ? s : 0, a == 2 ? s : 0)).normalized;
+        normal = TransformVector(transform, new Vector3(a == 0 ? s : 0, a == 1 ? s : 0, a == 2 ? s : 0)).normalized;
         return hit;
     }
 }

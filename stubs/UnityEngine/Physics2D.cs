@@ -39,7 +39,7 @@ public class Collider2D : Component
         Vector2 o = Local(origin), d = Local(origin + dir) - o;
         bool inside = Inside(o), ok = Collider.Slab(new[] { o.x, o.y }, new[] { d.x, d.y }, new[] { Half.x, Half.y }, out var t, out var a, out var s);
         if (inside) t = 0;
-        hit = new RaycastHit2D { collider = this, point = origin + dir * t, distance = t, normal = inside ? -dir : ((Vector2)Collider.Vec(transform, new Vector2(a == 0 ? s : 0, a == 1 ? s : 0))).normalized };
+        hit = new RaycastHit2D { collider = this, point = origin + dir * t, distance = t, normal = inside ? -dir : ((Vector2)Collider.TransformVector(transform, new Vector2(a == 0 ? s : 0, a == 1 ? s : 0))).normalized };
         return inside || ok && t <= max;
     }
 }

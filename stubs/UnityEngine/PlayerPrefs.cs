@@ -13,7 +13,6 @@ public static class PlayerPrefs
         ? JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(EngineHost.PlayerPrefsPath)) : new();
 
     public static bool HasKey(string key) => values.ContainsKey(key);
-    public static void DeleteKey(string key) => values.Remove(key);
     public static string GetString(string key, string defaultValue = "") => values.GetValueOrDefault(key, defaultValue);
     public static void SetString(string key, string value) => values[key] = value ?? "";
 

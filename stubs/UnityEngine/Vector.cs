@@ -42,8 +42,8 @@ public struct Vector3
     public static Vector3 operator /(Vector3 a, float d) => new(a.x / d, a.y / d, a.z / d);
     public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 1e-10f;
     public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
-    public override string ToString() => F(x, y, z);
-    internal static string F(params float[] v) => "(" + string.Join(", ", v.Select(f => f.ToString("F1", CultureInfo.InvariantCulture))) + ")";
+    public override string ToString() => Format(x, y, z);
+    internal static string Format(params float[] v) => "(" + string.Join(", ", v.Select(f => f.ToString("F1", CultureInfo.InvariantCulture))) + ")";
 }
 
 [Serializable]
@@ -68,7 +68,7 @@ public struct Vector2
     public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
     public static implicit operator Vector2(Vector3 v) => new(v.x, v.y);
     public static implicit operator Vector3(Vector2 v) => new(v.x, v.y, 0f);
-    public override string ToString() => Vector3.F(x, y);
+    public override string ToString() => Vector3.Format(x, y);
 }
 
 [Serializable]

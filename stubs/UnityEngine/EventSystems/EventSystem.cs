@@ -44,8 +44,6 @@ public class EventSystem : UIBehaviour
         });
     }
 
-    public bool IsPointerOverGameObject() => IsPointerOverGameObject(-1);
-
     // Negative ids are the mouse, others a touch's fingerId.
     public bool IsPointerOverGameObject(int pointerId)
     {

@@ -30,7 +30,7 @@ public class Button : Selectable, IPointerClickHandler
     ButtonClickedEvent click; int owner;
     public ButtonClickedEvent onClick => Owned.Get(ref click, ref owner, GetInstanceID(), _ => new ButtonClickedEvent());
 
-    public void OnPointerClick(PointerEventData eventData) { if (eventData.button == 0 && IsInteractable()) onClick.Invoke(); }
+    public void OnPointerClick(PointerEventData eventData) { if (eventData.button == PointerEventData.InputButton.Left && IsInteractable()) onClick.Invoke(); }
 }
 
 public class CanvasScaler : UIBehaviour

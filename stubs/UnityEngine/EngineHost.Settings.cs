@@ -1,4 +1,4 @@
-// Host side of the engine stand-in (NOT Unity's API), extended part: input, scenes, sorting layers, device settings.
+// Host side of the engine stand-in (NOT Unity's API): input, scenes, sorting layers, device settings.
 using System;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;

@@ -1,4 +1,4 @@
-// Stand-in engine loop, extended part: input, scenes, physics, animation (EngineHost.cs's hooks); not Unity's code.
+// Stand-in engine loop: the input, scene, physics and animation steps (EngineHost.cs's hooks); not Unity's code.
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine;
