@@ -29,7 +29,7 @@ namespace DRATEREX.Base.EventAggregator
 			// whatever order they ask in.
 			var typedItem = new TEventType();
 			_events[eventType] = typedItem;
-			return typedItem;;
+			return typedItem;
 		}
 	}
 }
